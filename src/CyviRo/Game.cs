@@ -32,7 +32,8 @@ namespace CyviRo
             m_ActionList = new ActionList();
         }
 
-        public enum GameStatus { eInvalid, eValid, eComplete };
+        public enum GameStatus { eInvalid, eValid, eComplete, eConflict };
+        public enum eStatusMessageType { INITIAL_HELP = 2 };
 
         public static readonly int m_nWriteFileVersion = 28;
 

@@ -1484,7 +1484,7 @@ namespace CyviRo
 							if ( rowCells.Count <= 1 )
 								continue;
 							Hint h = new Hint ( );
-							h.Rule = ( bRow ) ? Hint.HintRule.eRowDominatesBlock : Hint.HintRule.eColumnDominatesBlock;
+							h.Rule = ( bRow ) ? Hint.HintRule.eRowDominatesBlock : Hint.HintRule.eColDominatesBlock;
 							h.SubhintRequired = false;
 							h.CellList1.Add ( outsideRowCells );
 							h.CellList2.Add ( rowCells );

@@ -349,6 +349,23 @@ namespace CyviRo
                 g.DrawRectangle(penWhiteThick, m_expandedCellRect);
             }
 
+            // shade the cells the user coloured with the colour buttons.
+            CellList[] userCellLists = { m_UserCellList1, m_UserCellList2, m_UserCellList3, m_UserCellList4 };
+            SolidBrush[] userBrushes = { brushButton1, brushButton2, brushButton3, brushButton4 };
+            for (int n = 0; n < userCellLists.Length; ++n)
+            {
+                for (int i = 0; i < userCellLists[n].Count; ++i)
+                {
+                    cell = userCellLists[n][i];
+                    highlightCellRect = GetHighlightCellRect(cell);
+                    g.FillRectangle(userBrushes[n], highlightCellRect);
+                    if (cell == CurrentCell)
+                    {
+                        FillExpandedCell(g, userBrushes[n]);
+                    }
+                }
+            }
+
             if (CurrentCell != Cell.Null && m_Game.GetAssigned(CurrentCell))
             {
                 for (cell = Cell.First;
@@ -402,6 +419,11 @@ namespace CyviRo
             if (selectionButton9.Checked)
             {
                 highlightElements += 9;
+            }
+            for (int i = 9; i < Game.GameSize; i++)
+            {
+                if (selectionButtons[i].Checked)
+                    highlightElements += i + 1;
             }
             if (highlightElements != Utilities.Set.EmptySet)
             {

@@ -369,6 +369,7 @@ namespace CyviRo
                         ClearHints();
                         action.m_NewBoardSet = new Utilities.Set(m_Game.GetBoard(CurrentCell));
                         action.m_NewNotesSet = new Utilities.Set(m_Game.GetNotes(CurrentCell));
+                        action.m_NewUserNotesSet = new Utilities.Set(m_Game.GetUserNotes(CurrentCell));
                         action.m_bNewUser = m_Game.GetAssigned(CurrentCell);
                         m_Game.AddUndoActionAndClearRedoList(action);
                         UpdateActionButtons();

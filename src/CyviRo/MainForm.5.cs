@@ -1180,7 +1180,7 @@ namespace CyviRo
 			{
 				if (singleButton.BackColor != m_Options.m_PlainSingleColor)
 				{
-					this.m_SingleButtonBackgroundColor = singleButton.BackColor;
+					m_SingleButtonBackgroundColor = singleButton.BackColor;
 					singleButton.BackColor = m_Options.m_PlainSingleColor;
 				}
 			}

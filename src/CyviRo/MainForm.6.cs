@@ -12,10 +12,8 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using Utilities;
-using DataFileIO;
 using ImageProcessing;
-using ImageProcessing.ImageAnalysis;
-using PuzzleSolver;
+using static ImageProcessing.ImageAnalysis;
 
 namespace CyviRo
 {
@@ -58,7 +56,7 @@ namespace CyviRo
 				int [] nSolution = solver.Solution;
 				int nSolutionIndex = m_SolutionSet.Count;
 				Solution solution = (Solution) m_SolutionSet[nSolutionIndex-1];
-				SetMatrix board = solution.m_board;
+				int[] board = solution.m_board;
 				int nElementID = 0;
 				// solver.Solution is read in the same cell order used to build the input string,
 				// so nElementID moves in step with cell.

@@ -21,7 +21,9 @@ namespace CyviRo
             New,
             Changed,
             Complete,
-            Saved
+            Saved,
+            NotNeeded,
+            NotSaved
         }
         // Recognition
         public static bool m_DebugRecognition = false;

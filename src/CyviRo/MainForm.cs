@@ -16,25 +16,14 @@ using System.Runtime.ConstrainedExecution;
 using System.Threading;
 using System.Windows.Forms;
 using Utilities;
-using Action = CyviRo.Moves.Action;
 using Application = System.Windows.Forms.Application;
-using Bmp = HLib.Bmp;
 using Button = System.Windows.Forms.Button;
-using CellList = CyviRo.Moves.CellList;
-using CellListSource = CyviRo.Moves.CellListSource;
 using Color = System.Drawing.Color;
 using Cursor = System.Windows.Forms.Cursor;
 using Cursors = System.Windows.Forms.Cursors;
-using DigitList = CyviRo.Moves.DigitList;
-using Hint = CyviRo.Moves.Hint;
-using HintAnalysis = CyviRo.Moves.HintAnalysis;
 using Label = System.Windows.Forms.Label;
-using Message = HLib.Message;
-using Monitor = HLib.Debug.Monitor;
-using MouseEvent = HLib.Debug.MouseEvent;
 using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
-using Util = HLib.Util;
 
 namespace CyviRo
 {
@@ -600,6 +589,11 @@ namespace CyviRo
         }
         private void CountButton_Click(Object sender, System.EventArgs e)
         { 
+            // Set or clear the current cell as a typed digit or Delete does; the clear button is GameSize + 1.
+            int nButton = ((Utilities.CountButton)sender).ButtonNumber;
+            if (!AutoSinglesRunning && CurrentCell.IsValid)
+                HandleCellEditing(nButton == Game.GameSize + 1 ? Keys.Delete : ElementToKey(nButton));
+            dummyButton.Select();
         }
         private void SetCountButtons()
         {

@@ -7,11 +7,11 @@ namespace CyviRo
     {
         private class Node
         {
-            public CyviRo.Solver.Node up;
-            public CyviRo.Solver.Node down;
-            public CyviRo.Solver.Node left;
-            public CyviRo.Solver.Node right;
-            public CyviRo.Solver.Node head;
+            public Solver.Node up;
+            public Solver.Node down;
+            public Solver.Node left;
+            public Solver.Node right;
+            public Solver.Node head;
             public short size;
             public short row;
             public short column;
@@ -19,7 +19,7 @@ namespace CyviRo
             public string name;
         }
 
-        private static CyviRo.Solver.Node[] nodes;
+        private static Solver.Node[] nodes;
 
         private static int nNodesInUse;
 
@@ -37,11 +37,11 @@ namespace CyviRo
 
         private const int nMaxConstraintNodes = 16384;
 
-        private CyviRo.Solver.Node root;
+        private Solver.Node root;
 
-        private static CyviRo.Solver.Node[] rows;
+        private static Solver.Node[] rows;
 
-        private static CyviRo.Solver.Node[] columns;
+        private static Solver.Node[] columns;
 
         private int nGameOrder;
 
@@ -65,7 +65,7 @@ namespace CyviRo
 
         private int ConstraintCount()
         {
-            return CyviRo.Solver.ConstraintCount(this.nGameOrder);
+            return Solver.ConstraintCount(this.nGameOrder);
         }
 
         private static int ConstraintCount(int nOrder)
@@ -75,7 +75,7 @@ namespace CyviRo
 
         private int CandidateCount()
         {
-            return CyviRo.Solver.CandidateCount(this.nGameOrder);
+            return Solver.CandidateCount(this.nGameOrder);
         }
 
         private static int CandidateCount(int nOrder)
@@ -85,15 +85,15 @@ namespace CyviRo
 
         static Solver()
         {
-            CyviRo.Solver.nodes = new CyviRo.Solver.Node[16384 + 1024 + 1];
-            for (int i = 0; i < CyviRo.Solver.nodes.Length; i++)
+            Solver.nodes = new Solver.Node[16384 + 1024 + 1];
+            for (int i = 0; i < Solver.nodes.Length; i++)
             {
-                CyviRo.Solver.nodes[i] = new CyviRo.Solver.Node();
+                Solver.nodes[i] = new Solver.Node();
             }
-            CyviRo.Solver.rows = new CyviRo.Solver.Node[4096];
-            CyviRo.Solver.columns = new CyviRo.Solver.Node[1024];
-            CyviRo.Solver.m_SolutionArray = new int[256];
-            CyviRo.Solver.m_Solution = new int[256];
+            Solver.rows = new Solver.Node[4096];
+            Solver.columns = new Solver.Node[1024];
+            Solver.m_SolutionArray = new int[256];
+            Solver.m_Solution = new int[256];
         }
         /// <summary>
         /// Constructor for Solver given a game to solve
@@ -115,21 +115,21 @@ namespace CyviRo
                     this.nGameOrder = 4;
                     break;
                 default:
-                    CyviRo.MainForm.ASSERT(false);
+                    MainForm.ASSERT(false);
                     return;
             }
             this.m_nSolutionArraySize = 0;
-            CyviRo.Solver.nNodesInUse = 0;
+            Solver.nNodesInUse = 0;
             this.root = this.CreateRootNode();
             for (int i = 0; i < 4 * this.nGameCells; i++)
             {
-                CyviRo.Solver.columns[i] = this.CreateHeaderNode(this.root);
+                Solver.columns[i] = this.CreateHeaderNode(this.root);
             }
             for (int iRow = 0; iRow < this.nGameSize; iRow++)
             {
                 for (int iCol = 0; iCol < this.nGameSize; iCol++)
                 {
-                    int nBlock = CyviRo.Cell.ToBlock(iRow, iCol);
+                    int nBlock = Cell.ToBlock(iRow, iCol);
                     for (int iDigit = 0; iDigit < this.nGameSize; iDigit++)
                     {
                         int row = this.nGameCells * iRow + this.nGameSize * iCol + iDigit;
@@ -139,31 +139,31 @@ namespace CyviRo
                         int column = nType * this.nGameCells + iDigitInCell;
                         string sCol = "col=" + this.ColumnName(column);
                         string sConstraint = sRowName + " " + sCol;
-                        CyviRo.Solver.Node node = this.CreateConstraintNode(row, null, CyviRo.Solver.columns[column], sConstraint);
-                        CyviRo.Solver.rows[row] = node;
+                        Solver.Node node = this.CreateConstraintNode(row, null, Solver.columns[column], sConstraint);
+                        Solver.rows[row] = node;
                         nType = 1;
                         iDigitInCell = this.nGameSize * iRow + iDigit;
                         column = nType * this.nGameCells + iDigitInCell;
                         sCol = "col=" + this.ColumnName(column);
                         sConstraint = sRowName + " " + sCol;
-                        node = this.CreateConstraintNode(row, node, CyviRo.Solver.columns[column], sConstraint);
+                        node = this.CreateConstraintNode(row, node, Solver.columns[column], sConstraint);
                         nType = 2;
                         iDigitInCell = this.nGameSize * iCol + iDigit;
                         column = nType * this.nGameCells + iDigitInCell;
                         sCol = "col=" + this.ColumnName(column);
                         sConstraint = sRowName + " " + sCol;
-                        node = this.CreateConstraintNode(row, node, CyviRo.Solver.columns[column], sConstraint);
+                        node = this.CreateConstraintNode(row, node, Solver.columns[column], sConstraint);
                         nType = 3;
                         iDigitInCell = this.nGameSize * nBlock + iDigit;
                         column = nType * this.nGameCells + iDigitInCell;
                         sCol = "col=" + this.ColumnName(column);
                         sConstraint = sRowName + " " + sCol;
-                        node = this.CreateConstraintNode(row, node, CyviRo.Solver.columns[column], sConstraint);
+                        node = this.CreateConstraintNode(row, node, Solver.columns[column], sConstraint);
                     }
                 }
             }
             this.DumpMatrix("Complete Matrix");
-            string sGameDigits = CyviRo.Game.Digits(this.nGameOrder);
+            string sGameDigits = Game.Digits(this.nGameOrder);
             sGameDigits = sGameDigits.Substring(1);
             for (int i = 0; i < s.Length; i++)
             {
@@ -190,7 +190,7 @@ namespace CyviRo
             int iElement = row % this.nGameSize;
             int iCell = row % this.nGameCells / this.nGameSize;
             int iRow = row / this.nGameCells;
-            return string.Empty + ((char)(iRow + CyviRo.Game.FirstDigit())).ToString() + ((char)(iCell + CyviRo.Game.FirstDigit())).ToString() + ((char)(iElement + CyviRo.Game.FirstDigit())).ToString();
+            return string.Empty + ((char)(iRow + Game.FirstDigit())).ToString() + ((char)(iCell + Game.FirstDigit())).ToString() + ((char)(iElement + Game.FirstDigit())).ToString();
         }
 
         private string ColumnName(int column)
@@ -266,14 +266,14 @@ namespace CyviRo
                 string[] asCells = new string[this.nGameCells];
                 for (int i = 0; i < this.m_nSolutionArraySize; i++)
                 {
-                    asCells[i] = this.RowName(CyviRo.Solver.m_SolutionArray[i]);
+                    asCells[i] = this.RowName(Solver.m_SolutionArray[i]);
                 }
                 Array.Sort<string>(asCells);
                 for (int i = 0; i < this.m_nSolutionArraySize; i++)
                 {
                     char cElement = asCells[i][2];
-                    CyviRo.Solver.m_Solution[i] = (int)(cElement - CyviRo.Game.FirstDigit() + 1);
-                    sol.m_board[i] = CyviRo.Solver.m_Solution[i];
+                    Solver.m_Solution[i] = (int)(cElement - Game.FirstDigit() + 1);
+                    sol.m_board[i] = Solver.m_Solution[i];
                 }
                 if (bDump)
                 {
@@ -292,7 +292,7 @@ namespace CyviRo
                     char cDigit = this.m_sGameBeingSolved[i];
                     if (cDigit != '.')
                     {
-                        CyviRo.Game.FirstDigit();
+                        Game.FirstDigit();
                     }
                 }
                 if (bDump)
@@ -303,8 +303,8 @@ namespace CyviRo
             else
             {
                 int nMin = 100000;
-                CyviRo.Solver.Node columnMin = null;
-                for (CyviRo.Solver.Node columnHead = this.root.right; columnHead != this.root; columnHead = columnHead.right)
+                Solver.Node columnMin = null;
+                for (Solver.Node columnHead = this.root.right; columnHead != this.root; columnHead = columnHead.right)
                 {
                     if ((int)columnHead.size < nMin)
                     {
@@ -312,13 +312,13 @@ namespace CyviRo
                         columnMin = columnHead;
                     }
                 }
-                for (CyviRo.Solver.Node node = columnMin.down; node != columnMin; node = node.down)
+                for (Solver.Node node = columnMin.down; node != columnMin; node = node.down)
                 {
                     int row = (int)node.row;
-                    CyviRo.Solver.m_SolutionArray[this.m_nSolutionArraySize++] = row;
-                    for (CyviRo.Solver.Node node2 = CyviRo.Solver.rows[row]; node2 != null; node2 = node2.right)
+                    Solver.m_SolutionArray[this.m_nSolutionArraySize++] = row;
+                    for (Solver.Node node2 = Solver.rows[row]; node2 != null; node2 = node2.right)
                     {
-                        for (CyviRo.Solver.Node node3 = node2.head.down; node3 != node2.head; node3 = node3.down)
+                        for (Solver.Node node3 = node2.head.down; node3 != node2.head; node3 = node3.down)
                         {
                             this.RemoveRow((int)node3.row);
                             MainForm.ASSERT(sp + 1 < nTotalNodes);
@@ -357,10 +357,10 @@ namespace CyviRo
             return this.SolutionSet;
         }
 
-        private CyviRo.Solver.Node CreateRootNode()
+        private Solver.Node CreateRootNode()
         {
-            MainForm.ASSERT(CyviRo.Solver.nNodesInUse == 0);
-            CyviRo.Solver.Node node = CyviRo.Solver.nodes[CyviRo.Solver.nNodesInUse++];
+            MainForm.ASSERT(Solver.nNodesInUse == 0);
+            Solver.Node node = Solver.nodes[Solver.nNodesInUse++];
             node.size = 0;
             node.left = node;
             node.right = node;
@@ -374,9 +374,9 @@ namespace CyviRo
             return node;
         }
 
-        private CyviRo.Solver.Node CreateHeaderNode(CyviRo.Solver.Node root)
+        private Solver.Node CreateHeaderNode(Solver.Node root)
         {
-            CyviRo.Solver.Node node = CyviRo.Solver.nodes[CyviRo.Solver.nNodesInUse++];
+            Solver.Node node = Solver.nodes[Solver.nNodesInUse++];
             node.right = root;
             node.left = root.left;
             node.right.left = node;
@@ -394,9 +394,9 @@ namespace CyviRo
             return node;
         }
 
-        private CyviRo.Solver.Node CreateConstraintNode(int nRow, CyviRo.Solver.Node last, CyviRo.Solver.Node head, string sName)
+        private Solver.Node CreateConstraintNode(int nRow, Solver.Node last, Solver.Node head, string sName)
         {
-            CyviRo.Solver.Node node = CyviRo.Solver.nodes[CyviRo.Solver.nNodesInUse++];
+            Solver.Node node = Solver.nodes[Solver.nNodesInUse++];
             node.size = 0;
             if (last != null)
             {
@@ -425,10 +425,10 @@ namespace CyviRo
 
         private void RemoveConflictingRows(int row)
         {
-            for (CyviRo.Solver.Node node = CyviRo.Solver.rows[row]; node != null; node = node.right)
+            for (Solver.Node node = Solver.rows[row]; node != null; node = node.right)
             {
-                CyviRo.Solver.Node head = node.head;
-                for (CyviRo.Solver.Node next, node2 = head.down; node2 != head; node2 = next)
+                Solver.Node head = node.head;
+                for (Solver.Node next, node2 = head.down; node2 != head; node2 = next)
                 {
                     next = node2.down;
                     if (node2 != node)
@@ -441,7 +441,7 @@ namespace CyviRo
 
         private void RemoveRow(int row)
         {
-            for (CyviRo.Solver.Node node = CyviRo.Solver.rows[row]; node != null; node = node.right)
+            for (Solver.Node node = Solver.rows[row]; node != null; node = node.right)
             {
                 MainForm.ASSERT(node.included);
                 node.included = false;
@@ -453,7 +453,7 @@ namespace CyviRo
 
         private void InsertRow(int row)
         {
-            for (CyviRo.Solver.Node node = CyviRo.Solver.rows[row]; node != null; node = node.right)
+            for (Solver.Node node = Solver.rows[row]; node != null; node = node.right)
             {
                 MainForm.ASSERT(!node.included);
                 node.included = true;
@@ -465,7 +465,7 @@ namespace CyviRo
 
         private void RemoveColumn(int column)
         {
-            CyviRo.Solver.Node node = CyviRo.Solver.columns[column];
+            Solver.Node node = Solver.columns[column];
             do
             {
                 MainForm.ASSERT(node.included);
@@ -474,12 +474,12 @@ namespace CyviRo
                 node.left.right = node.right;
                 node = node.down;
             }
-            while (node != CyviRo.Solver.columns[column]);
+            while (node != Solver.columns[column]);
         }
 
         private void InsertColumn(int column)
         {
-            CyviRo.Solver.Node node = CyviRo.Solver.columns[column];
+            Solver.Node node = Solver.columns[column];
             do
             {
                 MainForm.ASSERT(!node.included);
@@ -488,7 +488,7 @@ namespace CyviRo
                 node.left.right = node;
                 node = node.down;
             }
-            while (node != CyviRo.Solver.columns[column]);
+            while (node != Solver.columns[column]);
         }
 
         public int NumberOfSolutions
@@ -503,7 +503,7 @@ namespace CyviRo
         {
             get
             {
-                return CyviRo.Solver.m_Solution;
+                return Solver.m_Solution;
             }
         }
 
