@@ -393,6 +393,12 @@ namespace CyviRo
         public void SetRestartCopy()
         {
             m_originalBoard = new SetMatrix(m_board);
+            // Only the givens are kept: an empty cell restarts with every digit possible.
+            for (Cell c = Cell.First; c <= Cell.Last; ++c)
+            {
+                if (!m_bAssigned[c])
+                    m_originalBoard[c] = SetOfAllElements();
+            }
         }
 
         public void Restart()

@@ -235,7 +235,7 @@ namespace CyviRo
 		/// <summary>
 		/// Reads a puzzle written as one unbroken run of characters, one per cell. After trimming,
 		/// a length of 16, 81 or 256 selects game order 2, 3 or 4. Every character must be in
-		/// Game.Digits() or be an empty-cell mark from sEmpty, so an 81-character string using '.'
+		/// the digits of that order or be an empty-cell mark from sEmpty, so an 81-character string using '.'
 		/// for blanks gives order 3.
 		/// </summary>
 		private bool PasteWebFriendly(string board)
@@ -262,7 +262,7 @@ namespace CyviRo
 					break;
 			}
 
-			sDigits = Game.Digits();
+			sDigits = retVal ? Game.Digits(gameOrder) : Game.Digits();
 
 			// zero, period, asterisk, and dash are all valid representations for an empty cell
 			string sEmpty = "0.*-";

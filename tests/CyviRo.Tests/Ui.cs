@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
@@ -26,6 +27,12 @@ namespace CyviRo.Tests
             thread.IsBackground = true;
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
+
+            // The program reads sudoku17.txt beside the running executable, here the test runner:
+            // name the copy beside the tests relative to it.
+            Uri runner = new Uri(Path.GetDirectoryName(Application.ExecutablePath) + "/");
+            Uri puzzles = new Uri(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sudoku17.txt"));
+            MainForm.sudoku17FileName = Uri.UnescapeDataString(runner.MakeRelativeUri(puzzles).ToString());
         }
 
         public static void Run(System.Action action)
