@@ -427,6 +427,7 @@ namespace CyviRo
 										rule = String.Format ( rule, setDifference, note_set );
 										h.Explanation = rule;
 										hint.AddIfNew ( h );
+										rv = true;
 										RowNotes [ rowNum ] += iSubsetList;
 									}
 								}
@@ -575,6 +576,7 @@ namespace CyviRo
 										rule = String.Format ( rule, setDifference, note_set );
 										h.Explanation = rule;
 										hint.AddIfNew ( h );
+										rv = true;
 										ColumnNotes [ colNum ] += iSubsetList;
 									}
 								}
@@ -731,6 +733,7 @@ namespace CyviRo
 										rule = String.Format ( rule, setDifference, note_set );
 										h.Explanation = rule;
 										hint.AddIfNew ( h );
+										rv = true;
 										BlockNotes [ blkNum ] += iSubsetList;
 									}
 								}

@@ -26,6 +26,26 @@ namespace CyviRo.Tests
             Ui.Answering(DialogResult.No, () => Ui.Call(form, "PasteToolStripMenuItem_Click", null, EventArgs.Empty));
         }
 
+        // The hidden subset searches of the Medium level report the hints they add.
+        [Fact]
+        public void HiddenSubsetSearchReportsTheHintsItFinds()
+        {
+            Ui.Run(() =>
+            {
+                MainForm form = Ui.NewForm();
+                Paste(form, "000000500040501078030060002020000050090007000870300961400000080007600030016090000");
+                HintAnalysis analysis = new HintAnalysis();
+                Set all = Set.UniverseSet - Game.GameSize;
+                foreach (string name in new[] { "m_RowHintSet", "m_ColHintSet", "m_BlockHintSet" })
+                    Ui.Set(analysis, name, all);
+                object[] args = { new Hint(), Ui.Game(form), 0 };
+                bool found = (bool)Ui.Call(analysis, "HiddenSubsetHint", args);
+                Assert.True(((Hint)args[0]).HintCount > 0);
+                Assert.True(found);
+                Ui.Close();
+            });
+        }
+
         [Theory]
         [InlineData(2)]
         [InlineData(3)]
