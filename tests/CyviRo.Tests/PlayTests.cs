@@ -163,6 +163,23 @@ namespace CyviRo.Tests
             });
         }
 
+        // Redo of a digit gives the cell back the user notes it had after the move.
+        [Fact]
+        public void RedoOfADigitKeepsTheCellsUserNotes()
+        {
+            Ui.Run(() =>
+            {
+                MainForm form = PastedForm(true);
+                Ui.Call(form, "ToggleElement", R1C3, 4);
+                Type(form, R1C3, '4');
+                Game after = new Game(Ui.Game(form));
+                Ui.Call(form, "UndoActions", 1);
+                Ui.Call(form, "RedoActions", 1);
+                Assert.True(after.Equals(Ui.Game(form)));
+                Ui.Close();
+            });
+        }
+
         [Fact]
         public void ClearActionsEmptiesBothLists()
         {
