@@ -988,13 +988,23 @@ namespace CyviRo
 		}
 
 		/// <summary>
-		/// Lays out the board for the page's margin rectangle, then draws it on the printer's
-		/// Graphics with the same painting routine the screen uses.
+		/// Lays out the board for the size of the page's margin rectangle, paints it on a bitmap of
+		/// that size with the same painting routine the screen uses, then draws the bitmap in the
+		/// margin rectangle of the printer's Graphics.
 		/// </summary>
 		private void Pd_PrintPage(Object sender, PrintPageEventArgs e)
 		{
-			ComputeBoardSizes(e.MarginBounds, false);
-			PaintBitmap(e.Graphics, e.MarginBounds, false);
+			Rectangle rect = new Rectangle(0, 0, e.MarginBounds.Width, e.MarginBounds.Height);
+			using (Bitmap bitmap = new Bitmap(rect.Width, rect.Height))
+			{
+				using (Graphics g = Graphics.FromImage(bitmap))
+				{
+					g.Clear(Color.White);
+					ComputeBoardSizes(rect, false);
+					PaintBitmap(g, rect, false);
+				}
+				e.Graphics.DrawImage(bitmap, e.MarginBounds);
+			}
 
 			// do not print on subsequent pages
 			e.HasMorePages = false;

@@ -706,6 +706,9 @@ namespace CyviRo
             InvalidateAndClearCellList(m_HintCellList3);
             m_PreviousHintCellList.Clear();
 
+            // A new hint list, or another level's, starts at its first hint.
+            if (m_CurrentHint[(int) hs] == null || hs != m_hs)
+                m_nCurrentHint = -1;
             if (m_CurrentHint[(int) hs] != null)
                 m_Hint = new Hint(m_CurrentHint[(int) hs]);
             else
@@ -721,7 +724,6 @@ namespace CyviRo
             }
             m_hs = hs;
 
-            m_nCurrentHint = -1;
             m_HintCellList1.Clear();
             m_HintCellList2.Clear();
             m_HintCellList3.Clear();
@@ -1053,6 +1055,7 @@ namespace CyviRo
             {
                 sCopy = (string) (data.GetData(DataFormats.Text));
                 sCopy = sCopy.Trim();
+                sCopy = sCopy.Replace("\r\n", "\n").Replace("\n", "\r\n");
                 sCopy += '\x0D';
                 sCopy += '\x0A';
                 sCopy = sCopy.ToUpper();

@@ -13,6 +13,7 @@ namespace CyviRo
         private Panel[] m_ColorPanels;
         private Color[] m_ColorMinimums;
         private Color[] m_ColorMaximums;
+        private bool m_bClearActions;
 
         public OptionsForm(ref MainForm.Options options)
         {
@@ -121,7 +122,7 @@ namespace CyviRo
         }
 
         // Undo and redo set the notes choice back to what each action recorded, so changing it
-        // while there are actions asks to clear them; No puts the check box back.
+        // while there are actions asks to clear them (on OK); No puts the check box back.
         private void UserAddsNotesCheckBox_CheckedChanged(object sender, EventArgs e)
         {
             if (userAddsNotesCheckBox.Checked == m_Options.m_bUserAddsNotes)
@@ -133,7 +134,7 @@ namespace CyviRo
                                     MessageBoxButtons.YesNo, MessageBoxIcon.Warning,
                                     MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                 {
-                    MainForm.MAINFORM.ClearActions();
+                    m_bClearActions = true;
                 }
                 else
                 {
@@ -150,6 +151,8 @@ namespace CyviRo
             m_Options.m_bAutoSinglesEnabled = autoSinglesCheckBox.Checked;
             m_Options.m_bUseScriptFontForUserEntry = scriptFontCheckBox.Checked;
             m_Options.m_bWarnOfIllegalMoves = warnOfIllegalMovesCheckBox.Checked;
+            if (m_bClearActions && m_Options.m_bUserAddsNotes != MainForm.m_Options.m_bUserAddsNotes)
+                MainForm.MAINFORM.ClearActions();
         }
     }
 }

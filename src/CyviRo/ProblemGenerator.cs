@@ -208,6 +208,8 @@ namespace CyviRo
 
                     generatedGame.SetBoard(currentCell, oldCellValue);
                     nElimin--;
+                    generatedGame.UpdateBoard();
+                    MainForm.MAINFORM.SolveGame(generatedGame, true);
                     return generatedGame;
                 } 
                 else if (resolutions.Count == 1 && nElimin >= 51)

@@ -13,6 +13,7 @@ namespace Utilities
 	public class ColorButton : System.Windows.Forms.ToolStripButton
 	{
 		private static int m_nSelectedButtonNumber = -1;
+		private int m_nButtonNumber;
 		private Color m_Color = Color.White;
 		private Size m_LaidOutSize = Size.Empty;
 
@@ -35,7 +36,17 @@ namespace Utilities
 		}
 
 		/// <summary>1-based number of this button in its group.</summary>
-		public int ButtonNumber { get; set; }
+		public int ButtonNumber
+		{
+			get
+			{
+				return m_nButtonNumber;
+			}
+			set
+			{
+				m_nButtonNumber = value;
+			}
+		}
 
 		/// <summary>The colour of the swatch.</summary>
 		public Color Color

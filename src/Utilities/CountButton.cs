@@ -17,11 +17,22 @@ namespace Utilities
 		private static RectangleF m_CountRect = new RectangleF();
 		private static StringFormat m_Format = null;
 
+		private int m_nButtonNumber;
 		private string m_sBaseString = string.Empty;
 		private int m_nCount = 0;
 
 		/// <summary>1-based: a digit button sets its digit, GameSize + 1 is the clear button.</summary>
-		public int ButtonNumber { get; set; }
+		public int ButtonNumber
+		{
+			get
+			{
+				return m_nButtonNumber;
+			}
+			set
+			{
+				m_nButtonNumber = value;
+			}
+		}
 
 		/// <summary>The digit or the clear symbol, drawn large.</summary>
 		public string BaseString

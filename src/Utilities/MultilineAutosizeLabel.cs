@@ -142,7 +142,7 @@ namespace Utilities
 				if( nBreakChar == (-1) )
 					nBreakChar = text.Length;
 				subString = text.Substring( 0, nBreakChar );
-				textMetrics = TextRenderer.MeasureText(subString, this.Font, this.MaximumSize );
+				textMetrics = TextRenderer.MeasureText(subString, this.Font );
 				if( textMetrics.Width > this.MaximumSize.Width || nLoopCount > 25 )
 				{	// new subString is too wide so we revert to the previous one
 					if( nBreakCharPrevious < 1 )

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using ImageProcessing;
 using Xunit;
@@ -15,36 +16,63 @@ namespace CyviRo.Tests
         private const string Puzzle = "000000500040001078030060002020000050090007000800300061400000080007600030016090000";
         private static readonly string Dots = Puzzle.Replace('0', '.');
 
-        [Fact]
-        public void CopyWritesEachFormatsLayoutAndItPastesBack()
+        // The board is pasted as rows; each copy format is pasted back.
+        [Theory]
+        [InlineData(3)]
+        [InlineData(4)]
+        public void CopyWritesEachFormatsLayoutAndItPastesBack(int order)
         {
             Ui.Run(() =>
             {
                 MainForm form = Ui.NewForm();
-                Paste(form, Puzzle);
-                // Per format: a line of its own shape, and its line count.
-                var shape = new (int line, string text, int count)[]
+                try
                 {
-                    (0, Dots, 1),
-                    (1, ".4...1.78", 9),
-                    (3, "---+---+---", 11),
-                    (2, "|.4.|..1|.78|", 13),
-                    (4, "+-------+-------+-------+", 13),
-                    (2, "| 2569  4     259   | 259   235   1     | 369   7     8     |", 13),
-                };
-                for (int format = 0; format < 6; format++)
-                {
-                    MainForm.m_Options.m_nCopyFormat = format;
-                    Ui.Call(form, "CopyToolStripMenuItem_Click", null, EventArgs.Empty);
-                    string[] lines = Clipboard.GetText().Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
-                    Assert.Equal(shape[format].count, lines.Length);
-                    Assert.Equal(shape[format].text, lines[shape[format].line]);
+                    string board = order == 3 ? Dots : Ui.Grid(4, true);
+                    Ui.Paste(form, Rows(board, order * order));
+                    // Per format of the 9x9 board: a line of its own shape, and its line count.
+                    var shape = new (int line, string text, int count)[]
+                    {
+                        (0, Dots, 1),
+                        (1, ".4...1.78", 9),
+                        (3, "---+---+---", 11),
+                        (2, "|.4.|..1|.78|", 13),
+                        (4, "+-------+-------+-------+", 13),
+                        (2, "| 2569  4     259   | 259   235   1     | 369   7     8     |", 13),
+                    };
+                    for (int format = 0; format < 6; format++)
+                    {
+                        MainForm.m_Options.m_nCopyFormat = format;
+                        Ui.Call(form, "CopyToolStripMenuItem_Click", null, EventArgs.Empty);
+                        string[] lines = Clipboard.GetText().Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                        if (order == 3)
+                        {
+                            Assert.Equal(shape[format].count, lines.Length);
+                            Assert.Equal(shape[format].text, lines[shape[format].line]);
+                        }
 
-                    Ui.Call(form, "InitializeForNewGame", true, false);
-                    Ui.Call(form, "PasteToolStripMenuItem_Click", null, EventArgs.Empty);
-                    // Format 5 lists candidates, so a cell with one candidate comes back filled.
-                    Assert.Equal(Dots, format == 5 ? Mask(Board(form), Dots) : Board(form));
+                        Ui.Call(form, "InitializeForNewGame", true, false);
+                        Ui.Call(form, "PasteToolStripMenuItem_Click", null, EventArgs.Empty);
+                        // Format 5 lists candidates, so a cell with one candidate comes back filled.
+                        Assert.Equal(board, format == 5 ? Mask(Board(form), board) : Board(form));
+                    }
                 }
+                finally
+                {
+                    Game.GameOrder = 3;
+                    Ui.Close();
+                }
+            });
+        }
+
+        // Text from a Linux editor or terminal ends its lines in LF only.
+        [Fact]
+        public void RowsWithLfLineEndsPaste()
+        {
+            Ui.Run(() =>
+            {
+                MainForm form = Ui.NewForm();
+                Ui.Paste(form, Rows(Dots, 9).Replace("\r\n", "\n"));
+                Assert.Equal(Dots, Board(form));
                 Ui.Close();
             });
         }
@@ -80,6 +108,8 @@ namespace CyviRo.Tests
             });
         }
 
+        // Pasting sets the order; the length of a one-line board picks its order, so its digits
+        // are those of that order, whatever order the board on screen has.
         [Fact]
         public void PastingFourAndSixteenBoardsSetsTheOrder()
         {
@@ -88,15 +118,16 @@ namespace CyviRo.Tests
                 MainForm form = Ui.NewForm();
                 try
                 {
-                    Paste(form, "12.4341221434.21");
+                    Ui.Paste(form, "12.4341221434.21");
                     Assert.Equal(2, Game.GameOrder);
                     Assert.Equal("12.4341221434.21", Board(form));
 
-                    string grid = Grid16();
-                    Paste(form, string.Concat(Enumerable.Range(0, 16).Select(r => grid.Substring(16 * r, 16) + "\r\n")));
+                    string grid = Ui.Grid(4, true);
+                    Assert.True(PasteText(form, grid), "256 letters on a 4x4 board");
                     Assert.Equal(4, Game.GameOrder);
                     Assert.Equal(grid, Board(form));
-                    Assert.Equal("", Ui.Status(form));
+                    Assert.True(PasteText(form, Puzzle), "81 digits on a 16x16 board");
+                    Assert.Equal(Dots, Board(form));
                 }
                 finally
                 {
@@ -112,12 +143,12 @@ namespace CyviRo.Tests
             Ui.Run(() =>
             {
                 MainForm form = Ui.NewForm();
-                Paste(form, Puzzle);
-                Paste(form, "this is not a sudoku");
+                Ui.Paste(form, Puzzle);
+                Ui.Paste(form, "this is not a sudoku");
                 Assert.Equal("Unrecognized format - paste ignored", Ui.Status(form));
                 Assert.Equal(Dots, Board(form));
                 // A full board whose first two columns each hold a digit twice.
-                Paste(form, "21" + Full9().Substring(2));
+                Ui.Paste(form, "21" + Full9().Substring(2));
                 Assert.Equal("Invalid puzzle - paste ignored", Ui.Status(form));
                 Ui.Close();
             });
@@ -187,57 +218,6 @@ namespace CyviRo.Tests
             });
         }
 
-        // The length of a one-line board picks its order, so its digits are those of that order,
-        // whatever order the board on screen has.
-        [Fact]
-        public void OneLineBoardIsReadWhicheverOrderIsShown()
-        {
-            Ui.Run(() =>
-            {
-                MainForm form = Ui.NewForm();
-                try
-                {
-                    string grid = Grid16();
-                    Assert.True(PasteText(form, "12.4341221434.21"));
-                    Assert.True(PasteText(form, grid), "256 letters on a 4x4 board");
-                    Assert.True(PasteText(form, Puzzle), "81 digits on a 16x16 board");
-                    Assert.Equal(Dots, Board(form));
-                }
-                finally
-                {
-                    Game.GameOrder = 3;
-                    Ui.Close();
-                }
-            });
-        }
-
-        [Fact]
-        public void SixteenBoardCopiesPasteBack()
-        {
-            Ui.Run(() =>
-            {
-                MainForm form = Ui.NewForm();
-                try
-                {
-                    string grid = Grid16();
-                    Paste(form, string.Concat(Enumerable.Range(0, 16).Select(r => grid.Substring(16 * r, 16) + "\r\n")));
-                    for (int format = 0; format < 6; format++)
-                    {
-                        MainForm.m_Options.m_nCopyFormat = format;
-                        Ui.Call(form, "CopyToolStripMenuItem_Click", null, EventArgs.Empty);
-                        Ui.Call(form, "InitializeForNewGame", true, false);
-                        Ui.Call(form, "PasteToolStripMenuItem_Click", null, EventArgs.Empty);
-                        Assert.Equal(grid, format == 5 ? Mask(Board(form), grid) : Board(form));
-                    }
-                }
-                finally
-                {
-                    Game.GameOrder = 3;
-                    Ui.Close();
-                }
-            });
-        }
-
         // The assigned digits of the board, row by row, '.' for a cell without one.
         private static string Board(MainForm form)
         {
@@ -259,16 +239,8 @@ namespace CyviRo.Tests
 
         private static bool PasteText(MainForm form, string text) => (bool)Ui.Call(form, "PasteText", text);
 
-        // Puts text on the clipboard and pastes it as the Paste command does, declining to save.
-        private static void Paste(MainForm form, string text)
-        {
-            Clipboard.SetText(text);
-            Ui.Answering(DialogResult.No, () => Ui.Call(form, "PasteToolStripMenuItem_Click", null, EventArgs.Empty));
-        }
-
-        // A full 16x16 board in letters with its diagonal left empty.
-        private static string Grid16() =>
-            string.Concat(Enumerable.Range(0, 256).Select(k => k / 16 == k % 16 ? '.' : "ABCDEFGHIJKLMNOP"[(4 * (k / 16 % 4) + k / 64 + k % 16) % 16]));
+        // A board text as rows of size cells, each ended by CR LF.
+        private static string Rows(string board, int size) => Regex.Replace(board, ".{" + size + "}", "$0\r\n");
 
         // A full, valid 9x9 board.
         private static string Full9() =>

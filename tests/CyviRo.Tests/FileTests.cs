@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
-using System.Resources;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Xunit;
 
@@ -13,8 +13,6 @@ namespace CyviRo.Tests
     // Game files: save, open, the command-line file, the recovery file, header checks; printing.
     public class FileTests
     {
-        private static string Res(string name) => new ResourceManager("CyviRo.CyviRo", typeof(MainForm).Assembly).GetString(name);
-
         // Every cell's board, notes, user notes, given/assigned flags and solution
         private static string Board(Game g)
         {
@@ -36,17 +34,11 @@ namespace CyviRo.Tests
 
         private const string Puzzle = "53..7....6..195....98....6.8...6...34..8.3..17...2...6.6....28....419..5....8..79";
 
-        private static void Paste(MainForm form, string text)
-        {
-            Clipboard.SetText(text);
-            Ui.Call(form, "PasteToolStripMenuItem_Click", null, EventArgs.Empty);
-        }
-
         // A pasted puzzle with its first empty cell solved by a typed digit
         private static MainForm NewGameWithAMove()
         {
             MainForm form = Ui.NewForm();
-            Paste(form, Puzzle);
+            Ui.Paste(form, Puzzle);
             Game g = Ui.Game(form);
             form.CurrentCell = Free(g)[0];
             Assert.True(form.HandleCellEditing((Keys)Game.Digits()[g.GetSolution(form.CurrentCell)]));
@@ -91,7 +83,7 @@ namespace CyviRo.Tests
                 // a file that is not a game is refused and leaves an empty board
                 File.WriteAllText(file, "not a game");
                 Assert.False(Open(form, file));
-                Assert.Equal(Res("errorInvalidFile"), Ui.Status(form));
+                Assert.Equal(Ui.Res("errorInvalidFile"), Ui.Status(form));
                 Assert.Equal(Game.GameCells, Free(Ui.Game(form)).Count);
                 Ui.Close();
             });
@@ -128,7 +120,7 @@ namespace CyviRo.Tests
                 try
                 {
                     List<string> asked = Ui.Answering(DialogResult.Yes, () => { second.Show(); Application.DoEvents(); });
-                    Assert.Equal(new[] { Res("queryRecoveryFile") }, asked);
+                    Assert.Equal(new[] { Ui.Res("queryRecoveryFile") }, asked);
                     Assert.Equal(board, Board(Ui.Game(second)));
                 }
                 finally
@@ -158,7 +150,7 @@ namespace CyviRo.Tests
                     BitConverter.GetBytes(s[1]).CopyTo(bytes, s[0]);
                     File.WriteAllBytes(bad, bytes);
                     Assert.False(Open(form, bad));
-                    Assert.Equal(Res("errorInvalidFile"), Ui.Status(form));
+                    Assert.Equal(Ui.Res("errorInvalidFile"), Ui.Status(form));
                     Assert.Equal(3, Game.GameOrder);
                 }
                 Assert.True(Open(form, file));
@@ -168,34 +160,36 @@ namespace CyviRo.Tests
             File.Delete(bad);
         }
 
-        [Fact]
-        public void SixteenBySixteenGameRoundTripsWithItsOrder()
+        // A game of another order, with a move and a note, is read back with its order while a 9x9
+        // one is on the board.
+        [Theory]
+        [InlineData(2)]
+        [InlineData(4)]
+        public void GameOfAnotherOrderRoundTripsWithItsOrder(int order)
         {
-            // a full 16x16 grid by pattern, its diagonal left empty: one solution
-            StringBuilder text = new StringBuilder();
-            for (int r = 0; r < 16; r++)
-            {
-                for (int c = 0; c < 16; c++)
-                    text.Append(r == c ? '.' : "ABCDEFGHIJKLMNOP"[(r % 4 * 4 + r / 4 + c) % 16]);
-                text.Append("\r\n");
-            }
             string file = Path.GetTempFileName();
             Ui.Run(() =>
             {
                 MainForm form = Ui.NewForm();
                 try
                 {
-                    Paste(form, text.ToString());
-                    Assert.Equal(4, Game.GameOrder);
-                    string board = Board(Ui.Game(form));
-                    Assert.Equal(15, Ui.Game(form).GetSolution(new Cell(15, 15)));
+                    Ui.Paste(form, Regex.Replace(Ui.Grid(order, true), ".{" + order * order + "}", "$0\r\n"));
+                    Assert.Equal(order, Game.GameOrder);
+                    Game g = Ui.Game(form);
+                    form.CurrentCell = new Cell(0, 0);
+                    Assert.True(form.HandleCellEditing((Keys)Game.Digits()[g.GetSolution(form.CurrentCell)]));
+                    Ui.Call(form, "ToggleElement", new Cell(1, 1), g.GetSolution(new Cell(1, 1)));
+                    string board = Board(g);
+                    string undo = string.Join("|", (string[])Ui.Call(form, "GetActionStringArray", false));
+                    Assert.Equal(2, undo.Split('|').Length);
                     Ui.Call(form, "WriteGameToFile", file, true);
 
-                    Paste(form, Puzzle);
+                    Ui.Paste(form, Puzzle);
                     Assert.Equal(3, Game.GameOrder);
                     Assert.True(Open(form, file));
-                    Assert.Equal(4, Game.GameOrder);
+                    Assert.Equal(order, Game.GameOrder);
                     Assert.Equal(board, Board(Ui.Game(form)));
+                    Assert.Equal(undo, string.Join("|", (string[])Ui.Call(form, "GetActionStringArray", false)));
                 }
                 finally
                 {
@@ -206,8 +200,10 @@ namespace CyviRo.Tests
             File.Delete(file);
         }
 
+        // The board is painted on a bitmap laid out for the margins and drawn there on the page:
+        // a given's cell shows its digit, an empty cell without the note 5 has nothing at its centre.
         [Fact]
-        public void PrintPageDrawsTheBoard()
+        public void PrintPageDrawsTheBoardWithItsDigits()
         {
             Ui.Run(() =>
             {
@@ -221,14 +217,20 @@ namespace CyviRo.Tests
                     e.HasMorePages = true;
                     Ui.Call(form, "Pd_PrintPage", null, e);
                     Assert.False(e.HasMorePages);
-                    Rectangle board = Ui.Get<Rectangle>(form, "m_BoardRect");
-                    Assert.True(margins.Contains(board) && board.Width > 500, board.ToString());
-                    int dark = 0;
-                    for (int x = board.Left; x < board.Right; x++)
-                        if (page.GetPixel(x, board.Top + board.Height / 2).GetBrightness() < 0.2f)
-                            dark++;
-                    // the line across the middle row crosses 10 grid lines and some digits
-                    Assert.True(dark >= 10, dark.ToString());
+                    int Dark(Cell cell)
+                    {
+                        Rectangle r = (Rectangle)Ui.Call(form, "GetCellRect", cell);
+                        r.Offset(margins.Location);
+                        r.Inflate(-r.Width / 3, -r.Height / 3);
+                        int n = 0;
+                        for (int x = r.Left; x < r.Right; x++)
+                            for (int y = r.Top; y < r.Bottom; y++)
+                                if (page.GetPixel(x, y).GetBrightness() < 0.5f)
+                                    n++;
+                        return n;
+                    }
+                    Assert.True(Dark(new Cell(0, 0)) > 10, Dark(new Cell(0, 0)).ToString());   // the given 5
+                    Assert.Equal(0, Dark(new Cell(0, 3)));   // row 1 holds 5
                 }
                 Ui.Close();
             });

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Resources;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Xunit;
@@ -12,11 +11,6 @@ namespace CyviRo.Tests
     // Options and copy-format dialogs, options kept for the next start; help and About.
     public class OptionsTests
     {
-        private static string Res(string name) => new ResourceManager("CyviRo.CyviRo", typeof(MainForm).Assembly).GetString(name);
-
-        // The status label wraps its text at spaces
-        private static string Words(string s) => Regex.Replace(s, @"\s+", " ");
-
         // Runs action and, once it shows a modal dialog, hands the dialog to user (who closes it)
         private static void InDialog(Action<Form> user, System.Action action)
         {
@@ -70,31 +64,38 @@ namespace CyviRo.Tests
             });
         }
 
+        // Changing who enters the notes, with a move to undo, asks to clear the undo and redo lists:
+        // after Yes, Cancel leaves the options and both lists alone, OK clears the lists.
         [Fact]
-        public void OptionsFormReturnsTheEditsOnOkAndLeavesTheCallersOptionsOnCancel()
+        public void OptionsCancelLeavesOptionsAndUndoListsAndOkClearsTheListsAgreedTo()
         {
             Ui.Run(() =>
             {
-                MainForm.Options options = new MainForm.Options();
-                bool easiest = options.m_bEasiestHintFirst;
-                Color board = options.m_BoardColor;
-                foreach (DialogResult answer in new[] { DialogResult.OK, DialogResult.Cancel })
+                MainForm form = Ui.NewForm();
+                Ui.Paste(form, "53..7....6..195....98....6.8...6...34..8.3..17...2...6.6....28....419..5....8..79");
+                form.CurrentCell = new Cell(0, 2);
+                Assert.True(form.HandleCellEditing(Keys.D4));
+                form.CurrentCell = new Cell(0, 3);
+                Assert.True(form.HandleCellEditing(Keys.D6));
+                Ui.Call(form, "UndoActions", 1);
+                MainForm.Options before = MainForm.m_Options.Clone();
+                foreach (string button in new[] { "cancelButton", "okButton" })
                 {
-                    using (OptionsForm dialog = new OptionsForm(ref options))
+                    List<string> asked = null;
+                    InDialog(d =>
                     {
-                        DialogResult result = DialogResult.None;
-                        InDialog(Edit("easiestHintFirstCheckBox", answer == DialogResult.OK ? "okButton" : "cancelButton"),
-                                 () => result = dialog.ShowDialog());
-                        Assert.Equal(answer, result);
-                        if (answer == DialogResult.OK)
-                        {
-                            Assert.Equal(!easiest, dialog.Options.m_bEasiestHintFirst);
-                            Assert.Equal(MainForm.m_BoardColorMaximum.ToArgb(), dialog.Options.m_BoardColor.ToArgb());
-                        }
-                        Assert.Equal(easiest, options.m_bEasiestHintFirst);
-                        Assert.Equal(board, options.m_BoardColor);
-                    }
+                        asked = Ui.Answering(DialogResult.Yes, () => Ui.Get<CheckBox>(d, "userAddsNotesCheckBox").Checked = true);
+                        Edit("easiestHintFirstCheckBox", button)(d);
+                    }, () => Ui.Call(form, "OptionsToolStripMenuItem_Click", null, EventArgs.Empty));
+                    Assert.Equal(new[] { Ui.Res("queryClearActionListsFromOptions") }, asked);
+                    bool ok = button == "okButton";
+                    Assert.Equal(ok, MainForm.m_Options.m_bUserAddsNotes);
+                    Assert.Equal(ok ? !before.m_bEasiestHintFirst : before.m_bEasiestHintFirst, MainForm.m_Options.m_bEasiestHintFirst);
+                    Assert.Equal(ok ? MainForm.m_BoardColorMaximum.ToArgb() : before.m_BoardColor.ToArgb(), MainForm.m_Options.m_BoardColor.ToArgb());
+                    Assert.Equal(ok ? 0 : 1, Ui.Game(form).UndoActionListSize);
+                    Assert.Equal(ok ? 0 : 1, Ui.Game(form).RedoActionListSize);
                 }
+                Ui.Close();
             });
         }
 
@@ -105,8 +106,7 @@ namespace CyviRo.Tests
             Ui.Run(() =>
             {
                 MainForm form = Ui.NewForm();
-                Clipboard.SetText(puzzle);
-                Ui.Call(form, "PasteToolStripMenuItem_Click", null, EventArgs.Empty);
+                Ui.Paste(form, puzzle);
                 Action<Form> choose(int format, string button) => d =>
                 {
                     Ui.Get<RadioButton>(d, "format" + format + "RadioButton").Checked = true;
@@ -134,10 +134,20 @@ namespace CyviRo.Tests
                 foreach (string[] item in items)
                 {
                     Ui.Call(form, item[0], null, EventArgs.Empty);
-                    Assert.Equal(Words(Res(item[1])), Words(Ui.Status(form)));
+                    Assert.Equal(Ui.Words(Ui.Res(item[1])), Ui.Status(form));
+                    // each line fits the label's width, and the label is tall enough for all of them
+                    Control label = Ui.Get<Control>(form, "StatusMessageControl");
+                    string[] lines = label.Text.Split('\n');
+                    Assert.All(lines, line => Assert.InRange(TextRenderer.MeasureText(line, label.Font).Width, 0, label.MaximumSize.Width));
+                    Assert.True(label.Height >= lines.Length * label.Font.Height, item[0] + ": " + label.Height + " < " + lines.Length + " x " + label.Font.Height);
                 }
-                List<string> shown = Ui.Answering(DialogResult.OK, () => Ui.Call(form, "AboutToolStripMenuItem_Click", null, EventArgs.Empty));
-                Assert.Equal(new[] { "About " + Res("nameApp") }, shown);
+                string[] shown = null;
+                InDialog(d =>
+                {
+                    shown = new[] { Ui.Get<Label>(d, "labelProductName").Text, Ui.Get<Label>(d, "labelVersion").Text };
+                    d.Close();
+                }, () => Ui.Call(form, "AboutToolStripMenuItem_Click", null, EventArgs.Empty));
+                Assert.Equal(new[] { Ui.Res("nameApp"), "Version " + typeof(MainForm).Assembly.GetName().Version }, shown);
                 Ui.Close();
             });
         }

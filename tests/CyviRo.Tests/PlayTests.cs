@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Resources;
 using System.Windows.Forms;
 using Utilities;
 using Xunit;
@@ -23,13 +22,10 @@ namespace CyviRo.Tests
         private static MainForm PastedForm(bool userAddsNotes = false)
         {
             MainForm form = Ui.NewForm("", userAddsNotes);
-            Clipboard.SetText(Puzzle);
-            Ui.Call(form, "PasteToolStripMenuItem_Click", null, EventArgs.Empty);
+            Ui.Paste(form, Puzzle);
             Assert.True(Ui.Game(form).GetGame(new Cell(0, 0)));
             return form;
         }
-
-        private static string Res(string name) => new ResourceManager("CyviRo.CyviRo", typeof(MainForm).Assembly).GetString(name);
 
         private static bool Type(MainForm form, Cell cell, char digit)
         {
@@ -74,11 +70,11 @@ namespace CyviRo.Tests
                 // 3 clashes with r1c2 only
                 Assert.False(Type(form, R1C4, '3'));
                 Assert.False(game.GetAssigned(R1C4));
-                Assert.Equal(string.Format(Res("errorConflictSingular"), '3'), Ui.Status(form));
+                Assert.Equal(string.Format(Ui.Res("errorConflictSingular"), '3'), Ui.Status(form));
                 Assert.Equal(new[] { new Cell(0, 1) }, Ui.Get<CellList>(form, "m_ConflictingCellList"));
 
                 Assert.False(Type(form, new Cell(0, 0), '5'));
-                Assert.Equal(Res("errorInvalidCell"), Ui.Status(form));
+                Assert.Equal(Ui.Res("errorInvalidCell"), Ui.Status(form));
 
                 for (int i = 0; i < 81; i++)
                 {
@@ -90,7 +86,7 @@ namespace CyviRo.Tests
                 Assert.False(game.GameComplete);
                 Assert.True(Type(form, new Cell(8, 6), Solution[78]));   // the last empty cell
                 Assert.True(game.GameComplete);
-                Assert.Equal(Res("infoCongratulations"), Ui.Status(form));
+                Assert.Equal(Ui.Res("infoCongratulations"), Ui.Status(form));
                 Assert.False(form.CurrentCell.IsValid);
                 Ui.Close();
             });
@@ -134,48 +130,35 @@ namespace CyviRo.Tests
                 Set before = game.GetEffectiveNotes(R1C3);
                 Ui.Call(form, "ToggleElement", R1C3, 5);
                 Assert.Equal(before, game.GetEffectiveNotes(R1C3));
-                Assert.Equal(string.Format(Res("errorNoteConflictSingular"), '5'), Ui.Status(form));
+                Assert.Equal(string.Format(Ui.Res("errorNoteConflictSingular"), '5'), Ui.Status(form));
                 Ui.Close();
             });
         }
 
-        [Fact]
-        public void UndoAndRedoRestoreTheBoardAndListTheActions()
+        // With user notes on, redo of the digit also gives the cell back its user notes.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void UndoAndRedoRestoreTheBoardAndListTheActions(bool userAddsNotes)
         {
             Ui.Run(() =>
             {
-                MainForm form = PastedForm();
+                MainForm form = PastedForm(userAddsNotes);
                 Game before = new Game(Ui.Game(form));
+                Ui.Call(form, "ToggleElement", R1C3, 2);
                 Type(form, R1C3, '4');
-                Ui.Call(form, "ToggleElement", R1C4, 2);
                 Game after = new Game(Ui.Game(form));
-                Assert.Equal(new[] { "Remove note 2 from r1c4", "Set r1c3 to 4" }, (string[])Ui.Call(form, "GetActionStringArray", false));
+                string note = userAddsNotes ? "Add note 2 to r1c3" : "Remove note 2 from r1c3";
+                Assert.Equal(new[] { "Set r1c3 to 4", note }, (string[])Ui.Call(form, "GetActionStringArray", false));
 
                 Ui.Call(form, "UndoActions", 2);
                 Assert.True(before.Equals(Ui.Game(form)));
                 Assert.Empty((string[])Ui.Call(form, "GetActionStringArray", false));
-                Assert.Equal(new[] { "Set r1c3 to 4", "Remove note 2 from r1c4" }, (string[])Ui.Call(form, "GetActionStringArray", true));
+                Assert.Equal(new[] { note, "Set r1c3 to 4" }, (string[])Ui.Call(form, "GetActionStringArray", true));
 
                 Ui.Call(form, "RedoActions", 2);
                 Assert.True(after.Equals(Ui.Game(form)));
                 Assert.Equal(0, Ui.Game(form).RedoActionListSize);
-                Ui.Close();
-            });
-        }
-
-        // Redo of a digit gives the cell back the user notes it had after the move.
-        [Fact]
-        public void RedoOfADigitKeepsTheCellsUserNotes()
-        {
-            Ui.Run(() =>
-            {
-                MainForm form = PastedForm(true);
-                Ui.Call(form, "ToggleElement", R1C3, 4);
-                Type(form, R1C3, '4');
-                Game after = new Game(Ui.Game(form));
-                Ui.Call(form, "UndoActions", 1);
-                Ui.Call(form, "RedoActions", 1);
-                Assert.True(after.Equals(Ui.Game(form)));
                 Ui.Close();
             });
         }
@@ -208,7 +191,7 @@ namespace CyviRo.Tests
                 ToolStripButton single = Ui.Get<ToolStripButton>(form, "singleButton");
                 single.Checked = true;
                 Ui.Call(form, "SingleButton_Click", single, EventArgs.Empty);   // empty board: none
-                Assert.Equal(Res("infoNoPlainSingles"), Ui.Status(form));
+                Assert.Equal(Ui.Res("infoNoPlainSingles"), Ui.Status(form));
                 Assert.False(Ui.Get<bool>(form, "AutoSinglesRunning"));
 
                 form = PastedForm();

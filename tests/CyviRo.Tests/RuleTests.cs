@@ -1,31 +1,15 @@
 using System;
 using System.Collections;
-using System.IO;
 using System.Linq;
-using System.Windows.Forms;
 using Utilities;
 using Xunit;
 
 namespace CyviRo.Tests
 {
-    // The rules the jobs rest on: Solver, Set and CellList operations, undo/redo through Game and
-    // the game file round trip. Game reads MainForm.MAINFORM, so each test makes the form first.
+    // The rules the jobs rest on: Solver, Set and CellList operations. Game reads
+    // MainForm.MAINFORM, so each test makes the form first.
     public class RuleTests
     {
-        // The pattern grid of an order: row r is the first row shifted by order*(r%order) + r/order.
-        private static string Grid(int order)
-        {
-            int size = order * order;
-            string digits = Game.Digits(order).Substring(1);
-            return string.Concat(Enumerable.Range(0, size * size).Select(i => digits[(order * (i / size % order) + i / size / order + i % size) % size]));
-        }
-
-        private static void Paste(MainForm form, string text)
-        {
-            Clipboard.SetText(text);
-            Ui.Answering(DialogResult.No, () => Ui.Call(form, "PasteToolStripMenuItem_Click", null, EventArgs.Empty));
-        }
-
         // The hidden subset searches of the Medium level report the hints they add.
         [Fact]
         public void HiddenSubsetSearchReportsTheHintsItFinds()
@@ -33,7 +17,7 @@ namespace CyviRo.Tests
             Ui.Run(() =>
             {
                 MainForm form = Ui.NewForm();
-                Paste(form, "000000500040501078030060002020000050090007000870300961400000080007600030016090000");
+                Ui.Paste(form, "000000500040501078030060002020000050090007000870300961400000080007600030016090000");
                 HintAnalysis analysis = new HintAnalysis();
                 Set all = Set.UniverseSet - Game.GameSize;
                 foreach (string name in new[] { "m_RowHintSet", "m_ColHintSet", "m_BlockHintSet" })
@@ -59,13 +43,11 @@ namespace CyviRo.Tests
                 {
                     Game.GameOrder = order;
                     int size = order * order;
-                    string full = Grid(order);
+                    string full = Ui.Grid(order);
                     string digits = Game.Digits().Substring(1);
 
                     // One blank cell per row: one solution, the grid.
-                    char[] puzzle = full.ToCharArray();
-                    for (int r = 0; r < size; r++)
-                        puzzle[r * size + r] = '.';
+                    char[] puzzle = Ui.Grid(order, true).ToCharArray();
                     Solver solver = new Solver(new string(puzzle));
                     ArrayList found = solver.Solve(false);
                     Assert.Single(found);
@@ -147,6 +129,7 @@ namespace CyviRo.Tests
                 Ui.NewForm();
                 try
                 {
+                    int[] peerCounts = { 7, 20, 39 };
                     for (int order = 2; order <= 4; order++)
                     {
                         Game.GameOrder = order;
@@ -154,7 +137,7 @@ namespace CyviRo.Tests
                         for (Cell c = Cell.First; c <= Cell.Last; c++, cells++)
                         {
                             CellList peers = CellList.GetListOfPeers(c);
-                            Assert.Equal(2 * (Game.GameSize - 1) + (order - 1) * (order - 1), peers.Distinct().Count());
+                            Assert.Equal(peerCounts[order - 2], peers.Distinct().Count());
                             Assert.Equal(peers.Count, peers.Distinct().Count());
                             Assert.All(peers, p => Assert.True(p.IsValid && p != c && CellList.CellsArePeers(p, c)));
                         }
@@ -172,71 +155,6 @@ namespace CyviRo.Tests
                             Assert.True(common.Equals(CellList.GetListOfPeers(c, p)));
                         }
                     }
-                }
-                finally
-                {
-                    Game.GameOrder = 3;
-                    Ui.Close();
-                }
-            });
-        }
-
-        [Fact]
-        public void UndoThenRedoOfADigitAndOfANoteRestoresTheBoardExactly()
-        {
-            Ui.Run(() =>
-            {
-                MainForm form = Ui.NewForm();
-                Paste(form, "000000500040001078030060002020000050090007000800300061400000080007600030016090000");
-                Game game = Ui.Game(form);
-                Cell cell = new Cell(0, 0), other = new Cell(0, 1);
-                foreach (System.Action move in new System.Action[]
-                {
-                    () => { form.CurrentCell = cell; Assert.True(form.HandleCellEditing(Keys.D0 + game.GetSolution(cell))); },
-                    () => Ui.Call(form, "ToggleElement", other, game.GetSolution(other))
-                })
-                {
-                    Game before = new Game(game);
-                    move();
-                    Game after = new Game(game);
-                    Assert.False(after.Equals(before));
-                    game.UndoOneAction(out Cell undone, out Cell next);
-                    Assert.True(game.Equals(before));
-                    game.RedoOneAction();
-                    Assert.True(game.Equals(after));
-                }
-                Ui.Close();
-            });
-        }
-
-        [Fact]
-        public void AGameWrittenAndReadBackEqualsTheOriginal()
-        {
-            Ui.Run(() =>
-            {
-                MainForm form = Ui.NewForm();
-                try
-                {
-                    // A 4x4 game with a move and a note, read back while a 9x9 one is set up.
-                    Paste(form, ".2343.1223.1412.");
-                    Game game = Ui.Game(form);
-                    form.CurrentCell = new Cell(0, 0);
-                    Assert.True(form.HandleCellEditing(Keys.D1));
-                    Ui.Call(form, "ToggleElement", new Cell(1, 1), 4);
-                    MemoryStream stream = new MemoryStream();
-                    game.WriteGame(new BinaryWriter(stream), false);
-
-                    Game.GameOrder = 3;
-                    stream.Position = 0;
-                    BinaryReader reader = new BinaryReader(stream);
-                    new Game().ReadGameOrder(reader);
-                    Assert.Equal(2, Game.GameOrder);
-                    Game read = new Game();
-                    read.ReadGame(reader);
-                    Assert.True(read.Equals(game));
-                    Assert.Equal(2, read.UndoActionListSize);
-                    Assert.Equal(game.GetUndoAction(1).ToString(), read.GetUndoAction(1).ToString());
-                    Assert.Equal(stream.Length, stream.Position);
                 }
                 finally
                 {

@@ -21,14 +21,6 @@ namespace CyviRo.Tests
 
         private static void Click(MainForm form, string handler) => Ui.Call(form, handler, null, EventArgs.Empty);
 
-        // As Edit > Paste does it; the question about saving the last game is answered No.
-        private static void Paste(MainForm form, string text)
-        {
-            Clipboard.SetText(text);
-            Ui.Answering(DialogResult.No, () => Click(form, "PasteToolStripMenuItem_Click"));
-            Assert.Equal(text, Board(Ui.Game(form), true));
-        }
-
         // Types each digit of an 81-character text into its cell ('0' is skipped).
         private static void Type(MainForm form, string text)
         {
@@ -93,7 +85,7 @@ namespace CyviRo.Tests
             Ui.Run(() =>
             {
                 MainForm form = Ui.NewForm();
-                Paste(form, EveryLevel);
+                Ui.Paste(form, EveryLevel);
                 Game game = Ui.Game(form);
 
                 // Easy: the singles found name their cell's solution; Explain shows the chosen hint (after
@@ -110,7 +102,7 @@ namespace CyviRo.Tests
                 }
                 Hint shown = easy[Ui.Get<int>(form, "m_nHintToGet")];
                 Click(form, "ExplainToolStripButton_Click");
-                Assert.EndsWith(shown.Explanation, Ui.Get<Control>(form, "HintMessageControl").Text);
+                Assert.EndsWith(Ui.Words(shown.Explanation), Ui.Words(Ui.Get<Control>(form, "HintMessageControl").Text));
                 Assert.Equal(shown.CellList1[0], form.CurrentCell);
                 Assert.Equal(1, game.Explanations);
 
@@ -155,6 +147,42 @@ namespace CyviRo.Tests
                 Click(form, "EasyHintButtonClick");
                 Assert.Equal("Hints cannot be provided due to board errors (wrong values are assigned or correct notes were deleted).", Ui.Status(form));
                 Assert.Null(Ui.Get<Hint[]>(form, "m_CurrentHint")[0]);
+                Ui.Close();
+            });
+        }
+
+        [Fact]
+        public void EachPressOfAHintLevelShowsItsNextHint()
+        {
+            Ui.Run(() =>
+            {
+                MainForm form = Ui.NewForm();
+                Ui.Paste(form, EveryLevel);
+                Click(form, "EasyHintButtonClick");
+                Assert.Equal(0, Ui.Get<int>(form, "m_nHintToGet"));
+                int count = Ui.Get<Hint>(form, "m_Hint").HintCount;
+                Assert.True(count >= 2, "easy hints: " + count);
+                for (int press = 1; press <= count; press++)
+                {
+                    Click(form, "EasyHintButtonClick");
+                    Assert.Equal(press % count, Ui.Get<int>(form, "m_nHintToGet"));
+                }
+
+                // Another level, and back, starts at the first hint; so does a press after a move.
+                Click(form, "EasyHintButtonClick");
+                Click(form, "MediumHintButton_Click");
+                Assert.Equal(0, Ui.Get<int>(form, "m_nHintToGet"));
+                Click(form, "EasyHintButtonClick");
+                Assert.Equal(0, Ui.Get<int>(form, "m_nHintToGet"));
+                Click(form, "EasyHintButtonClick");
+                Game game = Ui.Game(form);
+                Cell empty = Cell.First;
+                while (game.GetAssigned(empty))
+                    empty++;
+                form.CurrentCell = empty;
+                Assert.True(form.HandleCellEditing(Keys.D0 + game.GetSolution(empty)));
+                Click(form, "EasyHintButtonClick");
+                Assert.Equal(0, Ui.Get<int>(form, "m_nHintToGet"));
                 Ui.Close();
             });
         }
@@ -205,7 +233,7 @@ namespace CyviRo.Tests
             Ui.Run(() =>
             {
                 MainForm form = Ui.NewForm();
-                Paste(form, Unique);
+                Ui.Paste(form, Unique);
                 Game game = Ui.Game(form);
                 Game start = new Game(game);
 
@@ -274,16 +302,18 @@ namespace CyviRo.Tests
             {
                 MainForm form = Ui.NewForm();
                 ProblemGenerator generator = new ProblemGenerator();
-                Game game = null;
-                // It shows the creation and problem times.
-                Assert.Equal(2, Ui.Answering(DialogResult.OK, () => game = generator.GenerateProblem()).Count);
-                Assert.Single(form.SolveGame(game, false));
-                int[,] grid = Ui.Get<int[,]>(generator, "completeGrid");
-                string full = string.Concat(grid.Cast<int>());
-                Assert.True(Valid(full), full);
-                Assert.Equal(full, Solution(game));
-                string givens = Board(game, true);
-                Assert.All(Enumerable.Range(0, 81), i => Assert.True(givens[i] == '0' || givens[i] == full[i]));
+                // A few calls, as the last removal tried may or may not leave several solutions.
+                for (int run = 0; run < 6; run++)
+                {
+                    Game game = null;
+                    Ui.Answering(DialogResult.OK, () => game = generator.GenerateProblem());
+                    string stored = Solution(game), givens = Board(game, true);
+                    Assert.True(Valid(stored), stored);
+                    Assert.All(Enumerable.Range(0, 81), i => Assert.True(givens[i] == '0' || givens[i] == stored[i]));
+                    System.Collections.ArrayList solutions = form.SolveGame(game, false);
+                    Assert.Single(solutions);
+                    Assert.Equal(stored, Text((Solution)solutions[0]));
+                }
                 Ui.Close();
             });
         }

@@ -2,8 +2,11 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Resources;
 using System.Runtime.ExceptionServices;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using CyviRo;
@@ -74,6 +77,25 @@ namespace CyviRo.Tests
 
         public static Game Game(MainForm form) => Get<Game>(form, "m_Game");
 
+        public static string Res(string name) => new ResourceManager("CyviRo.CyviRo", typeof(MainForm).Assembly).GetString(name);
+
+        // Puts text on the clipboard and pastes it as Edit > Paste does, declining to save the last game.
+        public static void Paste(MainForm form, string text)
+        {
+            Clipboard.SetText(text);
+            Answering(DialogResult.No, () => Call(form, "PasteToolStripMenuItem_Click", null, EventArgs.Empty));
+        }
+
+        // The full pattern grid of an order, row by row: row r is the first row shifted by
+        // order*(r%order) + r/order; with blankDiagonal its diagonal is '.'.
+        public static string Grid(int order, bool blankDiagonal = false)
+        {
+            int size = order * order;
+            string digits = global::CyviRo.Game.Digits(order).Substring(1);
+            return string.Concat(Enumerable.Range(0, size * size).Select(i => blankDiagonal && i / size == i % size ? '.' :
+                digits[(order * (i / size % order) + i / size / order + i % size) % size]));
+        }
+
         public static object Call(object target, string name, params object[] args)
         {
             MethodInfo[] methods = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
@@ -105,10 +127,13 @@ namespace CyviRo.Tests
                 target.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
         }
 
-        public static string Status(MainForm form) => (string)Call(form, "GetStatusMessage");
+        // The message labels break their lines at spaces: their texts are compared word by word.
+        public static string Words(string s) => Regex.Replace(s, @"\s+", " ");
 
-        // Runs the action and answers each modal dialog it opens (message boxes among them) with
-        // the given result; returns the texts of the dialogs answered.
+        public static string Status(MainForm form) => Words((string)Call(form, "GetStatusMessage"));
+
+        // Runs the action and answers each modal dialog it opens (message boxes among them), the
+        // last one opened first, with the given result; returns the texts of the dialogs answered.
         public static List<string> Answering(DialogResult result, System.Action action)
         {
             List<string> texts = new List<string>();
@@ -116,15 +141,12 @@ namespace CyviRo.Tests
             {
                 timer.Tick += (sender, e) =>
                 {
-                    foreach (Form dialog in Application.OpenForms)
+                    Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                    if (dialog != null)
                     {
-                        if (dialog.Modal)
-                        {
-                            FieldInfo f = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                            texts.Add(f != null ? (string)f.GetValue(dialog) : dialog.Text);
-                            dialog.DialogResult = result;
-                            return;
-                        }
+                        FieldInfo f = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                        texts.Add(f != null ? (string)f.GetValue(dialog) : dialog.Text);
+                        dialog.DialogResult = result;
                     }
                 };
                 timer.Start();
