@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using ImageProcessing;
 using Xunit;
@@ -28,7 +27,7 @@ namespace CyviRo.Tests
                 try
                 {
                     string board = order == 3 ? Dots : Ui.Grid(4, true);
-                    Ui.Paste(form, Rows(board, order * order));
+                    Ui.Paste(form, Ui.Rows(board, order * order));
                     // Per format of the 9x9 board: a line of its own shape, and its line count.
                     var shape = new (int line, string text, int count)[]
                     {
@@ -71,7 +70,7 @@ namespace CyviRo.Tests
             Ui.Run(() =>
             {
                 MainForm form = Ui.NewForm();
-                Ui.Paste(form, Rows(Dots, 9).Replace("\r\n", "\n"));
+                Ui.Paste(form, Ui.Rows(Dots, 9).Replace("\r\n", "\n"));
                 Assert.Equal(Dots, Board(form));
                 Ui.Close();
             });
@@ -239,8 +238,6 @@ namespace CyviRo.Tests
 
         private static bool PasteText(MainForm form, string text) => (bool)Ui.Call(form, "PasteText", text);
 
-        // A board text as rows of size cells, each ended by CR LF.
-        private static string Rows(string board, int size) => Regex.Replace(board, ".{" + size + "}", "$0\r\n");
 
         // A full, valid 9x9 board.
         private static string Full9() =>

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Xunit;
 
@@ -173,7 +172,7 @@ namespace CyviRo.Tests
                 MainForm form = Ui.NewForm();
                 try
                 {
-                    Ui.Paste(form, Regex.Replace(Ui.Grid(order, true), ".{" + order * order + "}", "$0\r\n"));
+                    Ui.Paste(form, Ui.Rows(Ui.Grid(order, true), order * order));
                     Assert.Equal(order, Game.GameOrder);
                     Game g = Ui.Game(form);
                     form.CurrentCell = new Cell(0, 0);

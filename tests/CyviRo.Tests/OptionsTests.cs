@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Xunit;
 
@@ -116,7 +115,7 @@ namespace CyviRo.Tests
                 // another choice cancelled keeps format 1: nine lines of nine
                 InDialog(choose(0, "cancelButton"), () => Ui.Call(form, "CopyFormatToolStripMenuItem_Click", null, EventArgs.Empty));
                 Ui.Call(form, "CopyToolStripMenuItem_Click", null, EventArgs.Empty);
-                Assert.Equal(Regex.Replace(puzzle, ".{9}", "$0\r\n"), Clipboard.GetText());
+                Assert.Equal(Ui.Rows(puzzle, 9), Clipboard.GetText());
                 Ui.Close();
             });
         }

@@ -86,6 +86,9 @@ namespace CyviRo.Tests
             Answering(DialogResult.No, () => Call(form, "PasteToolStripMenuItem_Click", null, EventArgs.Empty));
         }
 
+        // A board text as rows of size cells, each ended by CR LF.
+        public static string Rows(string board, int size) => Regex.Replace(board, ".{" + size + "}", "$0\r\n");
+
         // The full pattern grid of an order, row by row: row r is the first row shifted by
         // order*(r%order) + r/order; with blankDiagonal its diagonal is '.'.
         public static string Grid(int order, bool blankDiagonal = false)
