@@ -1325,9 +1325,9 @@ namespace CyviRo
 		}
 
 		/// <summary>
-		/// Resets the control to the default colors and empty text. It then hides the control while
-		/// the form area it covered is invalidated and repainted at once by Update, and shows it
-		/// again; the bounds are read before hiding.
+		/// Resets the control to the default colors and empty text. The form area the control
+		/// covered is then invalidated and repainted at once by Update; the bounds are read before
+		/// the text is cleared.
 		/// </summary>
 		public void ClearStatusMessage()
 		{
@@ -1343,12 +1343,8 @@ namespace CyviRo
 			StatusMessageControl.Text = string.Empty;
 			this.StatusMessageType = 0;
 
-			StatusMessageControl.Visible = false;
-
 			this.Invalidate(rBounds);
 			this.Update();
-
-			StatusMessageControl.Visible = true;
 
 		}
 

@@ -140,6 +140,21 @@ namespace CyviRo.Tests
                     Assert.All(lines, line => Assert.InRange(TextRenderer.MeasureText(line, label.Font).Width, 0, label.MaximumSize.Width));
                     Assert.True(label.Height >= lines.Length * label.Font.Height, item[0] + ": " + label.Height + " < " + lines.Length + " x " + label.Font.Height);
                 }
+                // a hint explained after the help, then the next hint, leaves nothing of either text on screen
+                Control status = Ui.Get<Control>(form, "StatusMessageControl");
+                Rectangle old = status.RectangleToScreen(status.ClientRectangle);
+                Ui.Paste(form, SolveTests.EveryLevel);
+                foreach (string handler in new[] { "MediumHintButton_Click", "ExplainToolStripButton_Click", "EasyHintButtonClick" })
+                {
+                    Ui.Call(form, handler, null, EventArgs.Empty);
+                    Application.DoEvents();
+                }
+                using (Bitmap shot = new Bitmap(old.Width, old.Height))
+                {
+                    using (Graphics g = Graphics.FromImage(shot))
+                        g.CopyFromScreen(old.Location, Point.Empty, old.Size);
+                    Assert.Equal(0, Enumerable.Range(0, old.Width * old.Height).Count(i => shot.GetPixel(i % old.Width, i / old.Width).ToArgb() == status.ForeColor.ToArgb()));
+                }
                 string[] shown = null;
                 InDialog(d =>
                 {
