@@ -58,6 +58,8 @@ namespace CyviRo
                 return false;
             else
             {
+                cellList1 = cellList1.Clone();
+                cellList2 = cellList2.Clone();
                 cellList1.Sort(CompareCells);
                 cellList2.Sort(CompareCells);
                 bool ret = true;
@@ -245,7 +247,8 @@ namespace CyviRo
                 }
                 else if (blockMatch)
                     ret.Add(CellList.GetListOfPeersInBlock(cellList));
-                else if (cellList.Count == 2)
+                else if (cellList.Count == 2 && cellList[0].Block / Game.GameOrder != cellList[1].Block / Game.GameOrder
+                    && cellList[0].Block % Game.GameOrder != cellList[1].Block % Game.GameOrder)
                 {
                     ret.Add(new Cell(cellList[0].Row, cellList[1].Col));
                     ret.Add(new Cell(cellList[1].Row, cellList[0].Col));
@@ -257,7 +260,7 @@ namespace CyviRo
                     {
                         for (int j = 1; j < cellList.Count; j++)
                         {
-                            if (!CellList.CellsArePeers(ret[i], cellList[j]))
+                            if (!CellList.CellsArePeers(ret[i], cellList[j]) || ret[i] == cellList[j])
                             {
                                 ret.Remove(ret[i]);
                                 break;

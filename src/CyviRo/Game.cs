@@ -105,7 +105,7 @@ namespace CyviRo
         }
         public void SetOriginalBoard()
         {
-            m_originalBoard = m_board;
+            m_originalBoard = new SetMatrix(m_board);
         }
 
         SetMatrix m_originalBoard = new SetMatrix();
@@ -412,6 +412,8 @@ namespace CyviRo
                     m_bAssigned[c] = true;
                     m_bGame[c] = true;
                 }
+                else
+                    m_bAssigned[c] = false;
             }
         }
 
@@ -718,7 +720,7 @@ namespace CyviRo
             SetAssigned(cell, true);
 
 
-            return UpdateBoard() == GameStatus.eValid;
+            return UpdateBoard() != GameStatus.eInvalid;
         }
 
         public Cell UndoOneAction(out Cell cell1, out Cell cell2)

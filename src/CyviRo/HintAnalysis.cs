@@ -110,7 +110,7 @@ namespace CyviRo
 					char ch = '0';
 					game.GetBoard ( checkCell ).GetFirstElement ( ref ch );
 					h.Explanation = String.Format ( CyviRo.hintPlainSingle, ch );
-					rv = hint.AddIfNew ( h );
+					rv |= hint.AddIfNew ( h );
 				}
 			}
 			return rv;
@@ -179,7 +179,7 @@ namespace CyviRo
 						{
 							h.Explanation = String.Format ( CyviRo.hintHiddenSingleRow, elem );
 						}
-						rv = hint.AddIfNew ( h );
+						rv |= hint.AddIfNew ( h );
 					}
 				}
 			}
@@ -230,7 +230,7 @@ namespace CyviRo
 						{
 							h.Explanation = String.Format ( CyviRo.hintHiddenSingleColumn, elem );
 						}
-						rv = hint.AddIfNew ( h );
+						rv |= hint.AddIfNew ( h );
 					}
 				}
 			}
@@ -274,7 +274,7 @@ namespace CyviRo
 						h.Set = new Set ( elemList [ i ] );
 						char elem = Set.ElementToChar ( elemList [ i ] );
 						h.Explanation = String.Format ( CyviRo.hintHiddenSingleBlock, elem );
-						rv = hint.AddIfNew ( h );
+						rv |= hint.AddIfNew ( h );
 					}
 				}
 			}
@@ -709,7 +709,7 @@ namespace CyviRo
 											continue;
 										// Put the results in a hint
 										Hint h = new Hint ( );
-										h.Rule = Hint.HintRule.eHiddenSubsetCol;
+										h.Rule = Hint.HintRule.eHiddenSubsetBlock;
 										h.SubhintRequired = false;
 										h.CellList1.Add ( cList );
 										h.Set = setDifference;
@@ -2318,7 +2318,7 @@ namespace CyviRo
 				for ( int j = 0; j <= cellPath.Count - 2; j++ )
 				{
 					if ( CellList.CellsArePeers ( ( Cell ) cellPath [ j ], tempCell, tempLastCell ) )
-						return false;
+						doFurther = false;
 				}
 				cellPath.Add ( tempCell );
 

@@ -268,7 +268,7 @@ namespace CyviRo
                 {
                     asCells[i] = this.RowName(Solver.m_SolutionArray[i]);
                 }
-                Array.Sort<string>(asCells);
+                Array.Sort<string>(asCells, StringComparer.Ordinal);
                 for (int i = 0; i < this.m_nSolutionArraySize; i++)
                 {
                     char cElement = asCells[i][2];

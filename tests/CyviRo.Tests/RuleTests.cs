@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using Utilities;
 using Xunit;
 
@@ -10,22 +12,26 @@ namespace CyviRo.Tests
     // MainForm.MAINFORM, so each test makes the form first.
     public class RuleTests
     {
-        // The hidden subset searches of the Medium level report the hints they add.
+        // The hidden subset searches of the Medium level report the hints they add, each on its
+        // own: the puzzle has them in columns and blocks, so its transpose has them in rows.
         [Fact]
         public void HiddenSubsetSearchReportsTheHintsItFinds()
         {
             Ui.Run(() =>
             {
                 MainForm form = Ui.NewForm();
-                Ui.Paste(form, "000000500040501078030060002020000050090007000870300961400000080007600030016090000");
-                HintAnalysis analysis = new HintAnalysis();
+                string puzzle = "000000500040501078030060002020000050090007000870300961400000080007600030016090000";
                 Set all = Set.UniverseSet - Game.GameSize;
                 foreach (string name in new[] { "m_RowHintSet", "m_ColHintSet", "m_BlockHintSet" })
+                {
+                    Ui.Paste(form, name != "m_RowHintSet" ? puzzle : new string(Enumerable.Range(0, 81).Select(i => puzzle[i % 9 * 9 + i / 9]).ToArray()));
+                    HintAnalysis analysis = new HintAnalysis();
                     Ui.Set(analysis, name, all);
-                object[] args = { new Hint(), Ui.Game(form), 0 };
-                bool found = (bool)Ui.Call(analysis, "HiddenSubsetHint", args);
-                Assert.True(((Hint)args[0]).HintCount > 0);
-                Assert.True(found);
+                    object[] args = { new Hint(), Ui.Game(form), 0 };
+                    bool found = (bool)Ui.Call(analysis, "HiddenSubsetHint", args);
+                    Assert.True(((Hint)args[0]).HintCount > 0, name);
+                    Assert.True(found, name);
+                }
                 Ui.Close();
             });
         }
@@ -39,9 +45,12 @@ namespace CyviRo.Tests
             Ui.Run(() =>
             {
                 Ui.NewForm();
+                CultureInfo culture = Thread.CurrentThread.CurrentCulture;
                 try
                 {
                     Game.GameOrder = order;
+                    // The solution is read in cell name order, which in Danish would put "AA" last.
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo("da-DK");
                     int size = order * order;
                     string full = Ui.Grid(order);
                     string digits = Game.Digits().Substring(1);
@@ -69,6 +78,7 @@ namespace CyviRo.Tests
                 }
                 finally
                 {
+                    Thread.CurrentThread.CurrentCulture = culture;
                     Game.GameOrder = 3;
                     Ui.Close();
                 }
@@ -144,17 +154,22 @@ namespace CyviRo.Tests
                         Assert.Equal(Game.GameCells, cells);
                     }
 
-                    // The peers common to two cells of one house (plain subsets, XY wings).
+                    // The peers common to any two cells (plain subsets, XY wings), and to three.
                     Game.GameOrder = 3;
                     for (Cell c = Cell.First; c <= Cell.Last; c++)
                     {
-                        foreach (Cell p in CellList.GetListOfPeers(c))
+                        for (Cell p = Cell.First; p <= Cell.Last; p++)
                         {
+                            if (p == c)
+                                continue;
                             CellList common = CellList.GetListOfPeers(c) * CellList.GetListOfPeers(p);
                             Assert.True(common.Equals(CellList.GetListOfPeers(new CellList(c) + p)), c.Row + "," + c.Col + " " + p.Row + "," + p.Col);
                             Assert.True(common.Equals(CellList.GetListOfPeers(c, p)));
                         }
                     }
+                    CellList three = new CellList(new Cell(0, 0)) + new Cell(0, 4) + new Cell(1, 4);
+                    CellList commonToThree = CellList.GetListOfPeers(three[0]) * CellList.GetListOfPeers(three[1]) * CellList.GetListOfPeers(three[2]);
+                    Assert.True(commonToThree.Equals(CellList.GetListOfPeers(three)));
                 }
                 finally
                 {
