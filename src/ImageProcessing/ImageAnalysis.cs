@@ -136,8 +136,12 @@ namespace ImageProcessing
                 System.Drawing.Imaging.PixelFormat.Format32bppRgb;
             fixed (Int32* pIntBuffer = iArray.Array)
             {
+                // Draw a copy while the array is pinned: a bitmap over the array would outlive the pin
                 IntPtr Scan0 = new IntPtr(pIntBuffer);
-                aBitmap = new Bitmap(width, height, stride, pxf, Scan0);
+                aBitmap = new Bitmap(width, height, pxf);
+                using (Graphics g = Graphics.FromImage(aBitmap))
+                using (Bitmap aView = new Bitmap(width, height, stride, pxf, Scan0))
+                    g.DrawImageUnscaled(aView, 0, 0);
             }
 
             return aBitmap;
@@ -886,10 +890,10 @@ namespace ImageProcessing
             // Finally, we fit only the top rows.
             int firstCol, lastCol;
             int rowBestGuess = blob.height / 2;
-            GetRightWidth(blob, rowBestGuess + 1, out firstCol, out lastCol);
+            int w2 = GetRightWidth(blob, rowBestGuess + 1, out firstCol, out lastCol);
             int w0 = GetRightWidth(blob, rowBestGuess - 1, out firstCol, out lastCol);
             int w1 = GetRightWidth(blob, rowBestGuess, out firstCol, out lastCol);
-            double wTop = (w0 + w1 + w0) / 3.0;
+            double wTop = (w0 + w1 + w2) / 3.0;
             int numRows = rowBestGuess;
             while (numRows > 0)
             {
@@ -998,7 +1002,7 @@ namespace ImageProcessing
                 int rowA = row - 1;
                 int colA = nLeft[rowA];
                 int colB = nLeft[row];
-                for (int ctemp = colB - 1; ctemp < colA; ctemp++)
+                for (int ctemp = Math.Max(colB - 1, 0); ctemp < colA; ctemp++)
                 {
                     if (!blob.ContainsRelative(rowA, ctemp))
                         continue;
@@ -1009,7 +1013,7 @@ namespace ImageProcessing
                 }
                 colA = nLeft[rowA];
                 colB = nLeft[row];
-                for (int ctemp = colA - 1; ctemp < colB; ctemp++)
+                for (int ctemp = Math.Max(colA - 1, 0); ctemp < colB; ctemp++)
                 {
                     if (!blob.ContainsRelative(row, ctemp))
                         continue;
@@ -1146,10 +1150,10 @@ namespace ImageProcessing
             // around the middle row.
             int firstCol, lastCol;
             int rowBestGuess = blob.height / 2;
-            GetRightWidth(blob, rowBestGuess + 1, out firstCol, out lastCol);
+            int w2 = GetRightWidth(blob, rowBestGuess + 1, out firstCol, out lastCol);
             int w0 = GetRightWidth(blob, rowBestGuess - 1, out firstCol, out lastCol);
             int w1 = GetRightWidth(blob, rowBestGuess, out firstCol, out lastCol);
-            double wTop = (w0 + w1 + w0) / 3.0;
+            double wTop = (w0 + w1 + w2) / 3.0;
             int rowTop;
             for (rowTop = rowBestGuess; rowTop > 0; rowTop--)
             {
@@ -2120,7 +2124,7 @@ namespace ImageProcessing
             // Find the first filled pixel in the next row that touches
             // a filled pixel in the current row, then move it to the
             // left end of its run.
-            for (int nextCol = leftCol - 1; nextCol < blob.width; nextCol++)
+            for (int nextCol = Math.Max(leftCol - 1, 0); nextCol < blob.width; nextCol++)
             {
                 if (blob.ContainsRelative(nextRow, nextCol))
                 {
@@ -2157,7 +2161,7 @@ namespace ImageProcessing
             int nextRow)
         {
             // Mirror of MoveOneRowOnLeft
-            for (int nextCol = rightCol + 1; nextCol >= 0; nextCol--)
+            for (int nextCol = Math.Min(rightCol + 1, blob.width - 1); nextCol >= 0; nextCol--)
             {
                 if (blob.ContainsRelative(nextRow, nextCol))
                 {

@@ -168,6 +168,24 @@ namespace CyviRo.Tests
                     Assert.True(PasteText(form, read));
                     Assert.Equal(Dots, Board(form));
                 }
+                // With debug recognition on, the binary picture keeps its pixels once the arrays it
+                // was made from are collected and their memory is reused.
+                MainForm.m_DebugRecognition = true;
+                Bitmap shown;
+                try
+                {
+                    using (Bitmap picture = Render(form.Font.FontFamily))
+                        new ImageAnalysis().Recognize(picture, out shown, out ArrayList blobs, out short[,] ids);
+                }
+                finally
+                {
+                    MainForm.m_DebugRecognition = false;
+                }
+                Ui.Get<Form>(form, "erodedForm").Dispose();
+                GC.Collect();
+                int[][] reused = { new int[380 * 380], new int[380 * 380] };
+                Assert.Equal(Color.White.ToArgb(), shown.GetPixel(10, 10).ToArgb());
+                shown.Dispose();
                 // A white picture has no board in it and yields nothing.
                 using (Bitmap blank = new Bitmap(200, 200))
                 {
