@@ -11,6 +11,7 @@ namespace Utilities
 		private bool m_bOKToCall_AutoSizeToText = true;
 		public FontFamily m_FontFamily = null;
 		public float      m_fFontSize;
+		private Font      m_Font = null;				// the last font made here, disposed when the next replaces it
 
 		public MultilineAutosizeLabel()
 		{
@@ -54,6 +55,9 @@ namespace Utilities
 					return;
 				Font font = new Font(m_FontFamily, fFontSize, FontStyle.Regular, GraphicsUnit.Pixel);
 				this.Font = font;
+				if( m_Font != null )
+					m_Font.Dispose();
+				m_Font = font;
 
 				nLinesNeeded = 0;
 				nStartLine = 0;
@@ -83,7 +87,7 @@ namespace Utilities
 						if( s[nBreakCharPosition] == ' ' )
 						{
 							s = s.Substring(0,nBreakCharPosition)
-								+ "\n" + "                    ".Substring(0,nIndent) + s.Substring(nBreakCharPosition+1);
+								+ "\n" + new string(' ', nIndent) + s.Substring(nBreakCharPosition+1);
 						}
 						else
 						{

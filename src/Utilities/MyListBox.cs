@@ -199,8 +199,9 @@ namespace Utilities
                 vScrollBar1.Visible = true;
                 vScrollBar1.Minimum = 0;
                 // One scroll position per item, so Value equals the TopIndex to show; with 25
-                // items the range is 0..24.
+                // items the range is 0..24, and a page of ten rows lets the user scroll to 15.
                 vScrollBar1.Maximum = Items.Count - 1;
+                vScrollBar1.LargeChange = Math.Max(1, MaxNumItemsVisible);
                 Invalidate();
             }
             else
@@ -230,9 +231,9 @@ namespace Utilities
             Brush ForeBrush = new SolidBrush(ForeColor);
             Brush BackBrushHighlighted = new SolidBrush(BackColorHighlighted);
             Brush ForeBrushHighlighted = new SolidBrush(ForeColorHighlighted);
-            // Draws at most the visible row count, starting at TopIndex, with each row placed
-            // relative to the top of the control.
-            for (int i = TopIndex; i <= TopIndex + (Math.Min(Items.Count, MaxNumItemsVisible) - 1); i++)
+            // Draws at most the visible row count, starting at TopIndex and stopping at the last
+            // item, with each row placed relative to the top of the control.
+            for (int i = TopIndex; i <= TopIndex + (Math.Min(Items.Count, MaxNumItemsVisible) - 1) && i < Items.Count; i++)
             {
                 if (i <= LastItemHighlighted)
                 {

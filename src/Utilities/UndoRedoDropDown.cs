@@ -159,8 +159,10 @@ namespace Utilities {
 			// Mouse events from the hook are routed to MouseHookProc, which also handles those
 			// that fall outside this control.
 			MouseHook = new MouseHook( new WindowsHook.HookEventHandler( MouseHookProc ) );
-			if( !MouseHook.Install() )
+			if( !MouseHook.Install() ) {
+				nInstanceCount--;
 				return false;
+			}
 
 			this.parentForm = parentForm;
 			this.activatingButton = activatingButton;

@@ -159,6 +159,19 @@ namespace CyviRo.Tests
                 Ui.Call(form, "RedoActions", 2);
                 Assert.True(after.Equals(Ui.Game(form)));
                 Assert.Equal(0, Ui.Game(form).RedoActionListSize);
+
+                // With 12 actions the drop-down's list scrolls: scrolled to its last row, it paints.
+                for (int i = 0; i < 10; i++)
+                    Ui.Call(form, "ToggleElement", R1C4, 2);
+                Ui.Call(form, "undoToolStripSplitButton_DropDownOpening", null, EventArgs.Empty);
+                UndoRedoDropDown dropDown = Ui.Get<UndoRedoDropDown>(form, "undoRedoDropDown");
+                MyListBox list = Ui.Get<MyListBox>(dropDown, "listBox");
+                Assert.Equal(12, list.Count);
+                list.SetScrollBarPosition(11);
+                using (Bitmap bitmap = new Bitmap(list.Width, list.Height))
+                using (Graphics g = Graphics.FromImage(bitmap))
+                    Ui.Call(list, "OnPaint", new PaintEventArgs(g, list.ClientRectangle));
+                dropDown.DestroyDropDown();
                 Ui.Close();
             });
         }
@@ -292,10 +305,17 @@ namespace CyviRo.Tests
             Assert.Equal(Game.GameStatus.eInvalid, impossible.UpdateBoard(ref list));
             Assert.Equal(new[] { new Cell(0, 8) }, list);
 
-            for (int i = 0; i < 81; i++)
+            game.SetOriginalBoard();
+            for (int i = 0; i < 80; i++)
                 game.MakeMove(new Cell(i / 9, i % 9), Solution[i] - '0');
+            Assert.True(game.MakeMove(new Cell(8, 8), Solution[80] - '0'));
             Assert.Equal(Game.GameStatus.eComplete, game.UpdateBoard(ref list));
             Assert.Empty(list);
+
+            // Restart goes back to the board kept by SetOriginalBoard, with the player's cells open
+            game.Restart();
+            Assert.Equal(new Set(1, 2) + 4, game.GetBoard(R1C3));
+            Assert.False(game.GetAssigned(R1C3));
         }
 
         [Fact]
