@@ -44,7 +44,8 @@ namespace CyviRo
             countFontPix = Math.Max(countFontPix, 1.0f);
             expandedFontPix = Math.Max(expandedFontPix, 1.0f);
 
-            // fonts for element or game numbers (large)
+            // fonts for element or game numbers (large); the old ones are disposed once replaced
+            Font[] oldFonts = { smallFont, largeFont, largeFontBold, expandedFont, expandedFontBold, countFont };
             smallFont = new Font(m_standardFontFamily, smallFontPix, FontStyle.Regular, GraphicsUnit.Pixel);
             FontFamily fontFamily = m_Options.m_bUseScriptFontForUserEntry ? m_scriptFontFamily : m_standardFontFamily;
             largeFont = new Font(fontFamily, largeFontPix, FontStyle.Bold, GraphicsUnit.Pixel);
@@ -771,6 +772,9 @@ namespace CyviRo
             }
 
             Utilities.CountButton.Setup(countFont, smallFont, elementRect, strFormat);
+            foreach (Font oldFont in oldFonts)
+                if (oldFont != null)
+                    oldFont.Dispose();
 
             int divisor = countButtons.Length;
             for (int i = 0; i <= Math.Min(divisor - 1, Game.GameSize); ++i)
@@ -818,10 +822,14 @@ namespace CyviRo
             brushHint1.Dispose();
             brushHint2.Dispose();
             brushHint3.Dispose();
+            brushConflicting.Dispose();
             brushIllegal.Dispose();
+            brushPlainSingle.Dispose();
             brushOriginalNumber.Dispose();
             brushUserNumber.Dispose();
             brushUserNotesNumber.Dispose();
+            brushUserNotesDisplayedNumber.Dispose();
+            brushSolved.Dispose();
             brushWhite.Dispose();
             brushButton1.Dispose();
             brushButton2.Dispose();
@@ -853,6 +861,7 @@ namespace CyviRo
             Font statusMessageFont = new Font(m_standardFontFamily, (float)clamped, FontStyle.Regular, GraphicsUnit.Pixel);                  // font for message and hint summary, description
             Font statusCountFont = new Font(m_standardFontFamily, (float)clampedCount, FontStyle.Regular, GraphicsUnit.Pixel);
             Font statusElementFont = new Font(m_standardFontFamily, (float)clampedElement, FontStyle.Regular, GraphicsUnit.Pixel);
+            Font oldMessageFont = MoveStaticLabel.Font, oldElementFont = hardButton.Font;
 
             MoveStaticLabel.Font = statusMessageFont;
             MoveCountLabel.Font = statusMessageFont;
@@ -903,6 +912,13 @@ namespace CyviRo
             StatusMessageControl.m_fFontSize = (float)clamped;
             HintSummaryControl.m_fFontSize = (float)clamped;
             HintMessageControl.m_fFontSize = (float)clamped;
+
+            // the fonts replaced above, but not the form's own that the controls start with
+            if (oldMessageFont != Font)
+                oldMessageFont.Dispose();
+            if (oldElementFont != Font)
+                oldElementFont.Dispose();
+            statusCountFont.Dispose();
         }
 
         private void InvalidateAndClearCellLists()

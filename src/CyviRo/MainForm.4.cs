@@ -695,6 +695,7 @@ namespace CyviRo
                 SetEnableStateOfControls(true);
                 this.Invalidate();
             }
+            optionsForm.Dispose();
         }
         private void MainForm_Move(object sender, EventArgs e)
         {

@@ -981,6 +981,7 @@ namespace CyviRo
 			if (printDialog1.ShowDialog() == DialogResult.OK)
 			{
 				PrintDocument pd = new PrintDocument();
+				pd.PrinterSettings = printDialog1.PrinterSettings;
 				pd.DocumentName = CyviRo.nameApp;
 				pd.PrintPage += new PrintPageEventHandler(Pd_PrintPage);
 				pd.Print();
@@ -1369,11 +1370,12 @@ namespace CyviRo
 		{
 			if (s == string.Empty)
 			{
-				this.ClearHintMessage();
+				this.ClearHintSummary();
 			}
 			else
 			{
-				this.DisplayHintMessage(s);
+				HintSummaryControl.Text = s;
+				this.Invalidate();
 			}
 		}
 

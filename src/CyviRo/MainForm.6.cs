@@ -84,6 +84,7 @@ namespace CyviRo
 				m_Options.m_nCopyFormat = selectCopyFormatForm.Format;
 				Preferences.WriteOptions(m_sVersion,m_Options);
 			}
+			selectCopyFormatForm.Dispose();
 
 		}
 
@@ -516,6 +517,7 @@ namespace CyviRo
         {
             AboutBox1 box = new AboutBox1();
             box.ShowDialog();
+            box.Dispose();
         }
         #endregion
 

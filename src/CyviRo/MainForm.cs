@@ -655,8 +655,8 @@ namespace CyviRo
                 int w = Math.Min(this.Size.Width, r.Width);
                 int h = Math.Min(this.Size.Height, r.Height);
                 this.Size = new Size(w, h);
-                int x = (r.Width - w) / 2;
-                int y = (r.Height - h) / 2;
+                int x = r.X + (r.Width - w) / 2;
+                int y = r.Y + (r.Height - h) / 2;
                 this.Location = new Point(x, y);
             }
 
@@ -667,6 +667,7 @@ namespace CyviRo
                 Welcome welcomeForm = new Welcome();
                 welcomeForm.ShowDialog();
                 m_Options.m_bUserAddsNotes = welcomeForm.UserAddsNotes();
+                welcomeForm.Dispose();
                 this.Invalidate();
 
                 //write these options after the dialog is ready to go

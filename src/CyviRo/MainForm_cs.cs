@@ -410,7 +410,7 @@ namespace CyviRo
             // Load the existing puzzles with 17 cells
             // Each puzzle takes 83 bytes
             FileInfo fileInfo = new FileInfo(sudoku17Name);
-            int count = (int) fileInfo.Length/83;
+            int count = fileInfo.Exists ? (int) fileInfo.Length/83 : 0;
 
             nSudoku17Count = random.Next(count);
 
@@ -512,7 +512,7 @@ namespace CyviRo
                 else
                 {
                     WriteGameToFile(FileName, true);
-                    gFileSaved = true;
+                    gFileSaved = GameSavedStatus == GameSavedStatusType.Saved;
                 }
             }
         }
@@ -772,6 +772,7 @@ namespace CyviRo
             Bitmap boardBitmap = new Bitmap(size.Width, size.Height, PixelFormat.Format32bppArgb);
             Graphics g = Graphics.FromImage(boardBitmap);
             g.CopyFromScreen(clientRectangle.X, clientRectangle.Y, 0, 0, size, CopyPixelOperation.SourceCopy);
+            g.Dispose();
             DataObject data = new DataObject();
             data.SetImage(boardBitmap);
 

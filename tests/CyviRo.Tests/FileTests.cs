@@ -79,6 +79,15 @@ namespace CyviRo.Tests
                 Assert.Equal(new CellList(free[3]), form.m_UserCellList4);
                 Assert.True(form.colorButtons[1].IsChecked());
 
+                // a paste whose save first fails to write (a folder that is a file) keeps the game
+                form.CurrentCell = free[4];
+                Assert.True(form.HandleCellEditing((Keys)Game.Digits()[g.GetSolution(free[4])]));
+                board = Board(g);
+                form.FileName = Path.Combine(file, "x.hsg");
+                Clipboard.SetText(Puzzle);
+                Ui.Answering(DialogResult.Yes, () => Ui.Call(form, "PasteToolStripMenuItem_Click", null, EventArgs.Empty));
+                Assert.Equal(board, Board(Ui.Game(form)));
+
                 // a file that is not a game is refused and leaves an empty board
                 File.WriteAllText(file, "not a game");
                 Assert.False(Open(form, file));
