@@ -108,7 +108,7 @@ namespace Utilities
 				}
 
 				// font is too large to fit into allotted space so reduce it and try again
-				fFontSize = (float)(0.9f * fFontSize);
+				fFontSize = 0.9f * fFontSize;
 
 			}
 

@@ -36,7 +36,7 @@ namespace Utilities
 		}
 		public double DurationInNanoseconds(int nIterations)
 		{
-			return ((double)(nStop-nStart)/(double)nFrequency*dNanosecondsPerSecond/nIterations);
+			return ((double)(nStop-nStart)/nFrequency*dNanosecondsPerSecond/nIterations);
 		}
 
 	}
