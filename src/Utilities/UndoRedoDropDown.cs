@@ -195,7 +195,6 @@ namespace Utilities {
 			Location = pt;
 
 			// Set the font to correspond with that of the button.
-			float scale = (float)activatingButton.Font.Height / (float)listBox.Font.Height;
 			listBox.Font = activatingButton.Font;
 			label.Font = activatingButton.Font;
 
