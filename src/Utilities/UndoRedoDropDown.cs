@@ -329,12 +329,12 @@ namespace Utilities {
 				// lParam points at the hook's MSLLHOOKSTRUCT, whose point is in screen coordinates
 				// and is converted to each control's client space.
 				MouseHook.MSLLHOOKSTRUCT s = (MouseHook.MSLLHOOKSTRUCT)Marshal.PtrToStructure( e.lParam, typeof( MouseHook.MSLLHOOKSTRUCT ) );
-				ToolStrip hotToolStrip = activatingButton.GetCurrentParent();
-				Point buttonPoint = this.PointToClient( s.point );
+				ToolStrip hostToolStrip = activatingButton.GetCurrentParent();
+				Point dropDownPt = this.PointToClient( s.point );
 				Point listBoxPt = listBox.PointToClient( s.point );
 				Point labelPt = label.PointToClient( s.point );
-				Point toolStrPt = hotToolStrip.PointToClient( s.point );
-				bool bInDropDown = ClientRectangle.Contains( buttonPoint );
+				Point toolStrPt = hostToolStrip.PointToClient( s.point );
+				bool bInDropDown = ClientRectangle.Contains( dropDownPt );
 				bool bInScrollBar = listBox.VScrollPopupContains( s.point );
 				// A point over the list's scroll-bar popup also counts as inside the drop-down.
 				bInDropDown = bInDropDown || bInScrollBar;
