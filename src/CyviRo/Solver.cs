@@ -85,15 +85,15 @@ namespace CyviRo
 
         static Solver()
         {
-            Solver.nodes = new Solver.Node[16384 + 1024 + 1];
+            Solver.nodes = new Solver.Node[nMaxConstraintNodes + nMaxConstraints + 1];
             for (int i = 0; i < Solver.nodes.Length; i++)
             {
                 Solver.nodes[i] = new Solver.Node();
             }
-            Solver.rows = new Solver.Node[4096];
-            Solver.columns = new Solver.Node[1024];
-            Solver.m_SolutionArray = new int[256];
-            Solver.m_Solution = new int[256];
+            Solver.rows = new Solver.Node[nMaxCandidates];
+            Solver.columns = new Solver.Node[nMaxConstraints];
+            Solver.m_SolutionArray = new int[nMaxGameCells];
+            Solver.m_Solution = new int[nMaxGameCells];
         }
         /// <summary>
         /// Constructor for Solver given a game to solve
