@@ -272,7 +272,7 @@ namespace CyviRo
                 for (int i = 0; i < this.m_nSolutionArraySize; i++)
                 {
                     char cElement = asCells[i][2];
-                    Solver.m_Solution[i] = (int)(cElement - Game.FirstDigit() + 1);
+                    Solver.m_Solution[i] = cElement - Game.FirstDigit() + 1;
                     sol.m_board[i] = Solver.m_Solution[i];
                 }
                 if (bDump)
@@ -306,27 +306,27 @@ namespace CyviRo
                 Solver.Node columnMin = null;
                 for (Solver.Node columnHead = this.root.right; columnHead != this.root; columnHead = columnHead.right)
                 {
-                    if ((int)columnHead.size < nMin)
+                    if (columnHead.size < nMin)
                     {
-                        nMin = (int)columnHead.size;
+                        nMin = columnHead.size;
                         columnMin = columnHead;
                     }
                 }
                 for (Solver.Node node = columnMin.down; node != columnMin; node = node.down)
                 {
-                    int row = (int)node.row;
+                    int row = node.row;
                     Solver.m_SolutionArray[this.m_nSolutionArraySize++] = row;
                     for (Solver.Node node2 = Solver.rows[row]; node2 != null; node2 = node2.right)
                     {
                         for (Solver.Node node3 = node2.head.down; node3 != node2.head; node3 = node3.down)
                         {
-                            this.RemoveRow((int)node3.row);
+                            this.RemoveRow(node3.row);
                             MainForm.ASSERT(sp + 1 < nTotalNodes);
-                            stack[sp++] = (int)node3.row + 1;
+                            stack[sp++] = node3.row + 1;
                         }
-                        this.RemoveColumn((int)node2.column);
+                        this.RemoveColumn(node2.column);
                         MainForm.ASSERT(sp < nTotalNodes);
-                        stack[sp++] = -((int)node2.column + 1);
+                        stack[sp++] = -(node2.column + 1);
                     }
                     int nMaxSolutions = bAtMostTwoSolutions ? 2 : 100;
                     bool work = this.m_nNumberOfSolutions < nMaxSolutions;
@@ -388,8 +388,8 @@ namespace CyviRo
             node.row = -1;
             node.column = (short)(node.left.column + 1);
             node.included = true;
-            int iConstraint = (int)node.column / this.nGameCells;
-            int iBlock = (int)node.column % this.nGameCells;
+            int iConstraint = node.column / this.nGameCells;
+            int iBlock = node.column % this.nGameCells;
             node.name = "head " + (iConstraint + 1).ToString() + "." + (iBlock + 1).ToString();
             return node;
         }
@@ -433,7 +433,7 @@ namespace CyviRo
                     next = node2.down;
                     if (node2 != node)
                     {
-                        this.RemoveRow((int)node2.row);
+                        this.RemoveRow(node2.row);
                     }
                 }
             }
