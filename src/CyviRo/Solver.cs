@@ -287,14 +287,6 @@ namespace CyviRo
                     }
                 }
                 this.SolutionSet.Add(sol);
-                for (int i = 0; i < this.m_nSolutionArraySize; i++)
-                {
-                    char cDigit = this.m_sGameBeingSolved[i];
-                    if (cDigit != '.')
-                    {
-                        Game.FirstDigit();
-                    }
-                }
                 if (bDump)
                 {
                     Program.DebugWriteLine("End Of Solution");
@@ -329,8 +321,7 @@ namespace CyviRo
                         stack[sp++] = -(node2.column + 1);
                     }
                     int nMaxSolutions = bAtMostTwoSolutions ? 2 : 100;
-                    bool work = this.m_nNumberOfSolutions < nMaxSolutions;
-                    if (work)
+                    if (this.m_nNumberOfSolutions < nMaxSolutions)
                     {
                         this.Solve(bAtMostTwoSolutions);
                     }
