@@ -214,7 +214,7 @@ namespace CyviRo
                 return false;
 
             Game b = obj as Game;
-            if ((object)b == null)
+            if (b == null)
                 return false;
 
             return Equals(b);
@@ -1098,8 +1098,7 @@ namespace CyviRo
 
         private void WriteStats(BinaryWriter writer)
         {
-            int movesValue = Encryption.Encrypt(Moves);
-            writer.Write(movesValue);
+            writer.Write(Encryption.Encrypt(Moves));
             writer.Write(Encryption.Encrypt(Hints));
             writer.Write(Encryption.Encrypt(Explanations));
             writer.Write(Encryption.Encrypt((int)Time.TotalSeconds));
