@@ -759,13 +759,8 @@ namespace CyviRo
             if (m_ActionList.IsUndoListPopulated())
             {
                 action = m_ActionList.GetUndoAction(0);
-                new Cell(action.m_Cell);
                 cell2 = action.m_Cell;
                 MainForm.UserAddsNotes = action.m_bUserAddsNotes;
-            }
-            else
-            {
-                new Cell(-1, -1);
             }
 
             return cell1;
