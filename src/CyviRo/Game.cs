@@ -557,20 +557,20 @@ namespace CyviRo
         {
             MainForm.ASSERT(cell.IsValid);
             bool b = true;
-            for (int col = 0; col < GameSize; ++col)
+            for (int i = 0; i < GameSize; ++i)
             {
-                if (col != cell.Row)
+                if (i != cell.Row)
                 {
-                    Cell u = new Cell(col, cell.Col);
+                    Cell u = new Cell(i, cell.Col);
                     if (GetAssigned(u) && GetBoard(u) == element)
                     {
                         b = false;
                         cellList.Add(u);
                     }
                 }
-                if (col != cell.Col)
+                if (i != cell.Col)
                 {
-                    Cell u = new Cell(cell.Row, col);
+                    Cell u = new Cell(cell.Row, i);
                     if (GetAssigned(u) && GetBoard(u) == element)
                     {
                         b = false;
@@ -579,11 +579,11 @@ namespace CyviRo
                 }
             }
 
-            int row = cell.Row / GameOrder * GameOrder;
-            int col1 = cell.Col / GameOrder * GameOrder;
-            for (int rr = row; rr < row + GameOrder; ++rr)
+            int rowStart = cell.Row / GameOrder * GameOrder;
+            int colStart = cell.Col / GameOrder * GameOrder;
+            for (int rr = rowStart; rr < rowStart + GameOrder; ++rr)
             {
-                for (int cc = col1; cc < col1 + GameOrder; ++cc)
+                for (int cc = colStart; cc < colStart + GameOrder; ++cc)
                 {
                     if (rr != cell.Row && cc != cell.Col)
                     {
@@ -645,11 +645,11 @@ namespace CyviRo
                 {
                     if (!GetAssigned(c))
                     {
-                        for (int col = 0; col < GameSize; ++col)
+                        for (int i = 0; i < GameSize; ++i)
                         {
-                            if (col != c.Col)
+                            if (i != c.Col)
                             {
-                                Cell u = new Cell(c.Row, col);
+                                Cell u = new Cell(c.Row, i);
                                 if (GetAssigned(u))
                                 {
                                     GetBoard(u).GetSingleElement(ref elem);
@@ -660,9 +660,9 @@ namespace CyviRo
                                     }
                                 }
                             }
-                            if (col != c.Row)
+                            if (i != c.Row)
                             {
-                                Cell u = new Cell(col, c.Col);
+                                Cell u = new Cell(i, c.Col);
                                 if (GetAssigned(u))
                                 {
                                     GetBoard(u).GetSingleElement(ref elem);
