@@ -183,7 +183,7 @@ namespace CyviRo
 
                 int random = rand.Next(0, problemGridCellsOpenForProposingProblem.Count);
 
-                System.Drawing.Point randomPoint = (System.Drawing.Point)problemGridCellsOpenForProposingProblem[random];
+                System.Drawing.Point randomPoint = problemGridCellsOpenForProposingProblem[random];
                 int rRow = randomPoint.X;
                 int cCol = randomPoint.Y;
                 
