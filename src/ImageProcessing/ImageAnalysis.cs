@@ -2195,16 +2195,16 @@ namespace ImageProcessing
         {
             // We look in the middle of the blob in order to see if there is
             // an indent long enough.  The indent must go at least half way across.
-            int checkCol = (blob.height + 2) / 3;
-            for (int row = blob.height - checkCol, col = checkCol; col <= row; col++)
+            int edgeRows = (blob.height + 2) / 3;
+            for (int lastRow = blob.height - edgeRows, row = edgeRows; row <= lastRow; row++)
             {
                 int wLeft = 0;
                 bool bStillMoving = true;
-                for (int right = 0; right < blob.width; right++)
+                for (int col = 0; col < blob.width; col++)
                 {
                     if (bStillMoving)
                     {
-                        if (blob.ContainsRelative(col, right))
+                        if (blob.ContainsRelative(row, col))
                             bStillMoving = false;
                         else
                             wLeft++;
