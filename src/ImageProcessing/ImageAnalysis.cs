@@ -1187,30 +1187,30 @@ namespace ImageProcessing
             // Return false if the pattern of filled and open rows does not match.
             int midcol = blob.width / 2;
             int row;
-            int topwhite = -1;
+            int topFilled = -1;
             for (row = 0; row < blob.height; row++)
             {
                 if (blob.ContainsRelative(row, midcol))
                 {
-                    topwhite = row;
+                    topFilled = row;
                     break;
                 }
             }
-            if (topwhite < 0)
+            if (topFilled < 0)
                 return false;
-            int topblack = -1;
-            for (row = topwhite + 1; row < blob.height; row++)
+            int topOpen = -1;
+            for (row = topFilled + 1; row < blob.height; row++)
             {
                 if (!blob.ContainsRelative(row, midcol))
                 {
-                    topblack = row;
+                    topOpen = row;
                     break;
                 }
             }
-            if (topblack < 0)
+            if (topOpen < 0)
                 return false;
             int toplimit = -1;
-            for (row = topblack + 1; row < blob.height; row++)
+            for (row = topOpen + 1; row < blob.height; row++)
             {
                 if (blob.ContainsRelative(row, midcol))
                 {
@@ -1220,20 +1220,20 @@ namespace ImageProcessing
             }
             if (toplimit < 0)
                 return false;
-            int bottomwhite = -1;
+            int bottomOpen = -1;
             for (row = toplimit + 2; row < blob.height; row++)
             {
                 if (!blob.ContainsRelative(row, midcol))
                 {
-                    bottomwhite = row;
+                    bottomOpen = row;
                     break;
                 }
             }
-            if (bottomwhite < 0)
+            if (bottomOpen < 0)
                 return false;
             int bottomlimit = -1;
 
-            for (row = bottomwhite + 1; row < blob.height; row++)
+            for (row = bottomOpen + 1; row < blob.height; row++)
             {
                 if (blob.ContainsRelative(row, midcol))
                 {
@@ -1243,16 +1243,16 @@ namespace ImageProcessing
             }
             if (bottomlimit < 0)
                 return false;
-            int bottomblack = blob.height;
+            int belowBottom = blob.height;
             for (row = bottomlimit + 2; row < blob.height; row++)
             {
                 if (!blob.ContainsRelative(row, midcol))
                 {
-                    bottomblack = row;
+                    belowBottom = row;
                     break;
                 }
             }
-            for (row = bottomblack; row < blob.height; row++)
+            for (row = belowBottom; row < blob.height; row++)
             {
                 if (blob.ContainsRelative(row, midcol))
                 {
@@ -1262,20 +1262,20 @@ namespace ImageProcessing
 
             // Check whether a straight line from the middle of each open
             // region to the right edge stays white
-            int topy = (toplimit + topblack) / 2;
-            int bottomy = (bottomlimit + bottomwhite) / 2;
+            int topy = (toplimit + topOpen) / 2;
+            int bottomy = (bottomlimit + bottomOpen) / 2;
             bTopRegionOpenToRight = false;
             bBottomRegionOpenToRight = false;
             int halfWidth = blob.width - 1 - midcol;
-            for (int col = topy - halfWidth; col < topy + halfWidth; col++)
+            for (int targetRow = topy - halfWidth; targetRow < topy + halfWidth; targetRow++)
             {
-                int endRow = ForceInBounds(col, 0, blob.height - 1);
+                int endRow = ForceInBounds(targetRow, 0, blob.height - 1);
                 if (LineIsWhite(blob, midcol, topy, blob.width - 1, endRow))
                     bTopRegionOpenToRight = true;
             }
-            for (int col = bottomy - halfWidth; col < bottomy + halfWidth; col++)
+            for (int targetRow = bottomy - halfWidth; targetRow < bottomy + halfWidth; targetRow++)
             {
-                int endRow = ForceInBounds(col, 0, blob.height - 1);
+                int endRow = ForceInBounds(targetRow, 0, blob.height - 1);
                 if (LineIsWhite(blob, midcol, bottomy, blob.width - 1, endRow))
                     bBottomRegionOpenToRight = true;
             }
