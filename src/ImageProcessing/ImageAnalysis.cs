@@ -1027,12 +1027,12 @@ namespace ImageProcessing
             // Find the absolute left limit
             int xStart = 1000;
             int startRow = 0;
-            for (col = centerMin; col <= centerMax; col++)
+            for (row = centerMin; row <= centerMax; row++)
             {
-                if (nLeft[col] < xStart)
+                if (nLeft[row] < xStart)
                 {
-                    xStart = nLeft[col];
-                    startRow = col;
+                    xStart = nLeft[row];
+                    startRow = row;
                 }
             }
 
