@@ -40,8 +40,8 @@ namespace ImageProcessing
 
             if (CyviRo.MainForm.m_DebugRecognition)
             {
-                Bitmap bDebug = MakeBitmap(bImage);
-                CyviRo.MainForm.MAINFORM.CreateErodedWindow(bDebug);
+                Bitmap erodedBitmap = MakeBitmap(bImage);
+                CyviRo.MainForm.MAINFORM.CreateErodedWindow(erodedBitmap);
             }
 
             Rectangle rect = new Rectangle(
@@ -1283,12 +1283,12 @@ namespace ImageProcessing
             return true;
         }
 
-        private int ForceInBounds(int n, int n1, int n2)
+        private int ForceInBounds(int n, int nMin, int nMax)
         {
-            if (n < n1)
-                return n1;
-            if (n > n2)
-                return n2;
+            if (n < nMin)
+                return nMin;
+            if (n > nMax)
+                return nMax;
             return n;
         }
 
@@ -1299,12 +1299,12 @@ namespace ImageProcessing
         {
             if (x1 > x2)
             {
-                int nopt = x1;
+                int nSwap = x1;
                 x1 = x2;
-                x2 = nopt;
-                nopt = y1;
+                x2 = nSwap;
+                nSwap = y1;
                 y1 = y2;
-                y2 = nopt;
+                y2 = nSwap;
             }
             for (int col = x1; col <= x2; col++)
             {
@@ -1373,7 +1373,7 @@ namespace ImageProcessing
             double angleV1Y = 0.7071;
             double angleV3X = 0;
             double angleV3Y = 0;
-            for (int iex3 = 1; iex3 <= 100; iex3++)
+            for (int iteration = 1; iteration <= 100; iteration++)
             {
                 angleV3X = sxx * angleV1X + sxy * angleV1Y;
                 angleV3Y = sxy * angleV1X + syy * angleV1Y;
