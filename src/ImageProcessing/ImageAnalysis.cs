@@ -177,7 +177,7 @@ namespace ImageProcessing
         {
             int height = colorBitmap.Height;
             int width = colorBitmap.Width;
-            float brightnessRatio = (float)0.75;
+            float brightnessRatio = 0.75f;
             bImage = new Array12<bool>(height, width);
 
             // First try to make a brightness histogram
@@ -214,7 +214,7 @@ namespace ImageProcessing
                 }
             }
             int start       = max * 2 / 3;
-            float ratio     = (float)0.333;
+            float ratio     = 0.333f;
             int end         = start;
             for (int i = start; i < histogram.Length; i++)
             {
@@ -225,7 +225,7 @@ namespace ImageProcessing
                 }
             }
 
-            brightnessRatio = (float)0.75 * end / 255;
+            brightnessRatio = 0.75f * end / 255;
 
             Rectangle workArea = new Rectangle(0, 0, width, height);
 
@@ -308,12 +308,12 @@ namespace ImageProcessing
                         }
                         blobID[row, col] = blob.nID;
                     }
-                    ImageAnalysis.Blob thisBlob = (ImageAnalysis.Blob)blobs[(int)blobID[row, col]];
+                    ImageAnalysis.Blob thisBlob = (ImageAnalysis.Blob)blobs[blobID[row, col]];
                     thisBlob.pixels.Add(new Coordinates(row, col));
-                    thisBlob.minx = Math.Min(thisBlob.minx, (int)col);
-                    thisBlob.maxx = Math.Max(thisBlob.maxx, (int)col);
-                    thisBlob.miny = Math.Min(thisBlob.miny, (int)row);
-                    thisBlob.maxy = Math.Max(thisBlob.maxy, (int)row);
+                    thisBlob.minx = Math.Min(thisBlob.minx, col);
+                    thisBlob.maxx = Math.Max(thisBlob.maxx, col);
+                    thisBlob.miny = Math.Min(thisBlob.miny, row);
+                    thisBlob.maxy = Math.Max(thisBlob.maxy, row);
                     thisBlob.height = thisBlob.maxy - thisBlob.miny + 1;
                     thisBlob.width = thisBlob.maxx - thisBlob.minx + 1;
                     thisBlob.xc += col;
@@ -326,14 +326,14 @@ namespace ImageProcessing
                         && (bImage[row, col - 1] || bImage[row - 1, col - 1])
                         && !bImage[row - 1, col]
                         && bImage[row - 1, col + 1])
-                        parent = ((ImageAnalysis.Blob)blobs[(int)blobID[row - 1, col + 1]]);
+                        parent = ((ImageAnalysis.Blob)blobs[blobID[row - 1, col + 1]]);
 
                     if (bImage[row, col] == false)
                     {
                         if (col > 0 && row > 0
                         && !bImage[row, col - 1] && bImage[row - 1, col - 1]
                         && !bImage[row - 1, col])
-                            parent = ((ImageAnalysis.Blob)blobs[(int)blobID[row - 1, col]]);
+                            parent = ((ImageAnalysis.Blob)blobs[blobID[row - 1, col]]);
                     }
                     if (parent != null)
                     {
