@@ -44,14 +44,7 @@ namespace ImageProcessing
                 CyviRo.MainForm.MAINFORM.CreateErodedWindow(erodedBitmap);
             }
 
-            Rectangle rect = new Rectangle(
-                boardBlob.minx + 2,
-                boardBlob.miny + 2,
-                boardBlob.width - 4,
-                boardBlob.height - 4);
-
-            ArrayList recognized = new ArrayList();
-            recognized = RecognizeBlobs(bImage, null, blobs, boardBlob);
+            ArrayList recognized = RecognizeBlobs(bImage, null, blobs, boardBlob);
 
             string result = String.Empty;
             if (recognized.Count > 0)
@@ -227,8 +220,6 @@ namespace ImageProcessing
 
             brightnessRatio = 0.75f * end / 255;
 
-            Rectangle workArea = new Rectangle(0, 0, width, height);
-
             for (uint row = 0; row < height; row++)
             {
                 for (uint col = 0; col < width; col++)
@@ -244,8 +235,6 @@ namespace ImageProcessing
                         bImage[row, col] = false;
                         continue;
                     }
-                    float hue = color.GetHue();
-                    float saturation = color.GetSaturation();
                     float brightness = color.GetBrightness();
                     if (brightness >= brightnessRatio)
                     {
@@ -364,19 +353,12 @@ namespace ImageProcessing
             }
             CompactBlobs(ref blobs, ref blobID);
 
-            int totalPixels = 0;
             for (int i = 0; i < blobs.Count; ++i)
             {
                 ImageAnalysis.Blob b = (ImageAnalysis.Blob)blobs[i];
                 if (b != null)
                 {
                     b.pixels.Sort();
-                    totalPixels += b.pixels.Count;
-                    for (int j = 0; j < b.pixels.Count; j++)
-                    {
-                        int y = ((Coordinates)b.pixels[j]).y;
-                        int x = ((Coordinates)b.pixels[j]).x;
-                    }
                     b.xc /= b.pixels.Count;
                     b.yc /= b.pixels.Count;
                 }
@@ -644,7 +626,6 @@ namespace ImageProcessing
             ImageAnalysis.Blob boardBlob)
         {
             ArrayList recognizedBlobs = new ArrayList();
-            int NumRecognized = 0;
             for (int i = 0; i < blobs.Count; i++)
             {
                 ImageAnalysis.Blob blob = (ImageAnalysis.Blob)blobs[i];
@@ -654,7 +635,6 @@ namespace ImageProcessing
                         CyviRo.Program.DebugWriteLine("Recognition Dump");
                     if (RecognizeOneBlob(bImage2, blobs, blob, CyviRo.MainForm.m_DebugRecognition))
                     {
-                        NumRecognized++;
                         recognizedBlobs.Add(blob);
                     }
                     if (CyviRo.MainForm.m_DebugRecognition)
