@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace CyviRo
 {
     // Edit > Copy Format: picks the text layout that Copy puts on the clipboard
-    // (formats 0-5, written by CreateFormat0..CreateFormat5 in MainForm_cs.cs).
+    // (formats 0-5, written by CreateFormat0..CreateFormat5 in MainForm.FilesAndClipboard.cs).
     public partial class SelectCopyFormatForm : Form
     {
         private RadioButton[] m_FormatRadioButtons;
