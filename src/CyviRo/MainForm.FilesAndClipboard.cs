@@ -490,7 +490,7 @@ namespace CyviRo
                 UpdateBoard();
                 Invalidate();
                 TimerStart();
-                ClearStatusMessageExceptType(2);
+                ClearStatusMessageExceptType((int)Game.eStatusMessageType.INITIAL_HELP);
             }
             else
             {

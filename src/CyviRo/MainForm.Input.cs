@@ -282,7 +282,7 @@ namespace CyviRo
                 {
                     InvalidateAndClearHintCellLists();
                 }
-                ClearStatusMessageExceptType(2);
+                ClearStatusMessageExceptType((int)Game.eStatusMessageType.INITIAL_HELP);
                 this.Refresh();
                 if (bDelete)
                     element = -1;
@@ -571,7 +571,7 @@ namespace CyviRo
                 }
                 if (bInvalidateAndClear)
                 {
-                    ClearStatusMessageExceptType(2);
+                    ClearStatusMessageExceptType((int)Game.eStatusMessageType.INITIAL_HELP);
                 }
                 return;
             }
@@ -628,7 +628,7 @@ namespace CyviRo
                     InvalidateAndClearNonHintCellLists();
                     if (!CellExpanded)
                     {
-                        ClearStatusMessageExceptType(2);
+                        ClearStatusMessageExceptType((int)Game.eStatusMessageType.INITIAL_HELP);
                     }
                     ClearHints();
                     IncrementMoves(1);
@@ -801,7 +801,7 @@ namespace CyviRo
                 InvalidateAndClearNonHintCellLists();
                 ClearHintSummary();
                 ClearHintMessage();
-                ClearStatusMessageExceptType(2);
+                ClearStatusMessageExceptType((int)Game.eStatusMessageType.INITIAL_HELP);
                 UpdateHintAndInvalidate(HintAnalysis.HintSelection.Easy);
                 DisplayHint();
                 dummyButton.Select();
@@ -814,7 +814,7 @@ namespace CyviRo
                 InvalidateAndClearNonHintCellLists();
                 ClearHintSummary();
                 ClearHintMessage();
-                ClearStatusMessageExceptType(2);
+                ClearStatusMessageExceptType((int)Game.eStatusMessageType.INITIAL_HELP);
                 UpdateHintAndInvalidate(HintAnalysis.HintSelection.Medium);
                 DisplayHint();
                 dummyButton.Select();
@@ -827,7 +827,7 @@ namespace CyviRo
                 InvalidateAndClearNonHintCellLists();
                 ClearHintSummary();
                 ClearHintMessage();
-                ClearStatusMessageExceptType(2);
+                ClearStatusMessageExceptType((int)Game.eStatusMessageType.INITIAL_HELP);
                 UpdateHintAndInvalidate(HintAnalysis.HintSelection.Hard);
                 DisplayHint();
                 dummyButton.Select();
@@ -840,7 +840,7 @@ namespace CyviRo
                 InvalidateAndClearNonHintCellLists();
                 ClearHintSummary();
                 ClearHintMessage();
-                ClearStatusMessageExceptType(2);
+                ClearStatusMessageExceptType((int)Game.eStatusMessageType.INITIAL_HELP);
                 UpdateHintAndInvalidate(HintAnalysis.HintSelection.Absurd);
                 DisplayHint();
                 dummyButton.Select();
@@ -856,7 +856,7 @@ namespace CyviRo
                 m_nHintToGet = (m_Options.m_bEasiestHintFirst) ? m_nCurrentHint : (m_Hint.HintCount - 1 - m_nCurrentHint);
                 m_Hint.GetHint(m_nHintToGet, out m_HintCellList1, out m_HintCellList2, out m_HintCellList3, out m_sExplanation);
                 ClearHintMessage();
-                ClearStatusMessageExceptType(2);
+                ClearStatusMessageExceptType((int)Game.eStatusMessageType.INITIAL_HELP);
                 if (m_HintCellList1.Count > 0) CurrentCell = m_HintCellList1[0];
                 InvalidateHintCellLists();
             }

@@ -49,9 +49,9 @@ namespace CyviRo
 			// Determine whether there's more than one solution.
 			SolveGame(m_Game, false);
 
-			// A message of type 2 survives; any other message is removed before the outcome
+			// A help message (INITIAL_HELP) survives; any other message is removed before the outcome
 			// message is shown.
-			ClearStatusMessageExceptType(2);
+			ClearStatusMessageExceptType((int)Game.eStatusMessageType.INITIAL_HELP);
 
 			if (m_nSolutions == 0)
 			{

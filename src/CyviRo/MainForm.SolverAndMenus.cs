@@ -476,7 +476,7 @@ namespace CyviRo
 		#region Misc Menu Click Event Handlers
         /// <summary>
         /// All three help items clear the current cell and the hint text, put their text in the
-        /// status area and set StatusMessageType to 2.
+        /// status area and set StatusMessageType to INITIAL_HELP.
         /// </summary>
         private void DisplayBasicInstructionsToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
@@ -484,7 +484,7 @@ namespace CyviRo
             ClearHintMessage();
             ClearHintSummary();
             DisplayStatusMessage(CyviRo.InitialHelp);
-            StatusMessageType = 2;
+            StatusMessageType = (int)Game.eStatusMessageType.INITIAL_HELP;
         }
 
         private void VisualImportInstructionsMenuItem_Click(object sender, System.EventArgs e)
@@ -493,7 +493,7 @@ namespace CyviRo
             ClearHintMessage();
             ClearHintSummary();
             DisplayStatusMessage(CyviRo.visualImport);
-            StatusMessageType = 2;
+            StatusMessageType = (int)Game.eStatusMessageType.INITIAL_HELP;
         }
 
         private void KeyboardMenuItem_Click(object sender, System.EventArgs e)
@@ -502,7 +502,7 @@ namespace CyviRo
             ClearHintMessage();
             ClearHintSummary();
             DisplayStatusMessage(CyviRo.KeyboardHelp);
-            StatusMessageType = 2;
+            StatusMessageType = (int)Game.eStatusMessageType.INITIAL_HELP;
         }
 
         private void ExitToolStripMenuItem_Click(object sender, System.EventArgs e)

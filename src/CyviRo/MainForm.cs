@@ -452,7 +452,7 @@ namespace CyviRo
 	        UpdateActionButtons();
 	        UpdateStatsDisplay();
 	        if (bClearStatusMessage)
-		        ClearStatusMessageExceptType(2);
+		        ClearStatusMessageExceptType((int)Game.eStatusMessageType.INITIAL_HELP);
             ClearHintSummary();
             ClearHintMessage();
             this.Invalidate();
