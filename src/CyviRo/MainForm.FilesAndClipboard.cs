@@ -72,7 +72,7 @@ namespace CyviRo
                     if (AddNewSingleCellsToList(ref m_AutoSingleCellList))
                     {
                         m_nAutoSinglesCounter = -1;
-                        m_nCurrentAutoSinglesTickInterval = 10;
+                        m_nCurrentAutoSinglesTickInterval = m_nInitialAutoSinglesTickInterval;
                         m_nCurrentAutoSinglesTicks = m_nCurrentAutoSinglesTickInterval - 2;
                         AutoSinglesRunning = true;
                     }

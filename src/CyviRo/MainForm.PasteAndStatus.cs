@@ -1132,7 +1132,7 @@ namespace CyviRo
 			m_nTimerTicks++; // for internal use, not visible to user
 
 			// every ten ticks is a second
-			bool bIsASecond = (m_nTimerTicks % 10) == 0;
+			bool bIsASecond = (m_nTimerTicks % m_nTimerTicksPerSecond) == 0;
 
 			// Each time the count reaches the interval, one automatic single is placed and the
 			// interval shrinks by one, down to 2, so placements speed up with gaps of 5, 4, 3, 2,
