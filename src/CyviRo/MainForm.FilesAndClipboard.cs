@@ -179,7 +179,7 @@ namespace CyviRo
             for (Cell cell = Cell.First; cell <= Cell.Last; cell++)
                 if (m_Game.GetEffectiveDisplayed(cell).IsSingle && ! m_Game.GetAssigned(cell) && ! list.Contains(cell))
                 {
-                    ((List<Cell>) list).Add(cell);
+                    list.Add(cell);
                     bSinglesFound = true;
                 }
 

@@ -110,8 +110,7 @@ namespace CyviRo
         {
             if (cell.IsValid)
             {
-                Rectangle r = new Rectangle();
-                r = GetCellRect(cell);
+                Rectangle r = GetCellRect(cell);
                 r.Inflate(m_nThinLineWidth, m_nThinLineWidth);
                 this.Invalidate(r);
                 if (CellExpanded && cell == CurrentCell)

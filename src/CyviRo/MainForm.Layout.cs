@@ -61,7 +61,6 @@ namespace CyviRo
       private void ComputeBoardSizes(Rectangle rect, bool bComputeAll)
       {
         Size size;
-        size = new Size();
         size = rect.Size;
 
         int availX;
@@ -122,28 +121,27 @@ namespace CyviRo
           // Compute the rest
           m_nClientMargin = m_nCellSize / 2;
           int xRemaining = (int)(size.Width - UsedFraction * m_BoardRect.Width);
-          m_BoardRect.X = rect.X + (int)(xRemaining / 2) + m_nClientMargin;
+          m_BoardRect.X = rect.X + xRemaining / 2 + m_nClientMargin;
 
           // Move left for 2-by-2
           if (Game.GameOrder == 2)
             m_BoardRect.X -= m_nCellSize;
 
           // Vert center board and leave room for countbuttons below
-          m_BoardRect.Y = rect.Y + (int)(size.Height - cxyBoard - cSizeB) / 2;
+          m_BoardRect.Y = rect.Y + (size.Height - cxyBoard - cSizeB) / 2;
         }
         else
         {
           // Grid based on GetCellRect(), so use the same
           // X and Y offsets as there
-          m_BoardRect.X = rect.X + (int)(size.Width - cxyBoard) / 2;
-          m_BoardRect.Y = rect.Y + (int)(size.Height - cxyBoard - cSizeB) / 2;
+          m_BoardRect.X = rect.X + (size.Width - cxyBoard) / 2;
+          m_BoardRect.Y = rect.Y + (size.Height - cxyBoard - cSizeB) / 2;
         }
       }
 
       private Rectangle GetClientRect()
       {
         Rectangle crect;
-        crect = new Rectangle();
         crect = this.ClientRectangle;
 
         if (menuStrip1.Visible)

@@ -19,7 +19,7 @@ namespace CyviRo
         {
             Cell cell;
             Rectangle cellRect = new Rectangle();       // the entire cell size
-            Rectangle highlightCellRect = new Rectangle(); ;   // possibly smaller than the cell
+            Rectangle highlightCellRect = new Rectangle();   // possibly smaller than the cell
             Rectangle displayRect = new Rectangle();
             RectangleF elementRect = new RectangleF();
             RectangleF elementRectExpanded = new RectangleF();
@@ -133,7 +133,7 @@ namespace CyviRo
             ScoreCountLabel.Left = xLeft2A - ScoreCountLabel.Width;
 
             int yMiddleTop = m_BoardRect.Top;
-            int yMiddleInterval = (int)(1.0 * HintStaticLabel.Height);
+            int yMiddleInterval = HintStaticLabel.Height;
             HintStaticLabel.Top = yMiddleTop;
             MoveStaticLabel.Top = HintStaticLabel.Top + yMiddleInterval;
             SolveStaticLabel.Top = MoveStaticLabel.Top + yMiddleInterval;
@@ -766,7 +766,7 @@ namespace CyviRo
                     float adjustMore = (float)(0.8 * elementRect.Width);  // extra room for the rectangle.
                     elementRect.X -= adjustMore;
                     elementRect.Width += adjustMore * 0.6f;
-                    elementRect.Y += (float)(-0.2f * cellRect.Height + 7); // tweak vertical position a bit, mostly tweaking ~4/5 for double-height figures.
+                    elementRect.Y += -0.2f * cellRect.Height + 7; // tweak vertical position a bit, mostly tweaking ~4/5 for double-height figures.
                     elementRect.Y = Math.Max(elementRect.Y, 1);
                     break;
             }

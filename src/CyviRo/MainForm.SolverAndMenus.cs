@@ -342,7 +342,7 @@ namespace CyviRo
 						for (int i = 0; i < b.pixels.Count; i++)
 						{
 							Coordinates xy = (Coordinates) b.pixels[i];
-							mybinaryBitmap.SetPixel((int)xy.x, (int)xy.y, c);
+							mybinaryBitmap.SetPixel(xy.x, xy.y, c);
 						}
 					}
 
@@ -365,7 +365,7 @@ namespace CyviRo
 					for (int i = 0; i < blob.pixels.Count; i++)
 					{
 						Coordinates xy = (Coordinates) blob.pixels[i];
-						mybinaryBitmap.SetPixel((int)xy.x, (int)xy.y, Color.Red);
+						mybinaryBitmap.SetPixel(xy.x, xy.y, Color.Red);
 					}
 
 					string sBlobDescription = blob.bForeground ? "  Foreground" : "  Background";
@@ -396,7 +396,7 @@ namespace CyviRo
 						for (int i = 0; i < b.pixels.Count; i++)
 						{
 							Coordinates xy = (Coordinates) b.pixels[i];
-							erodedBitmap.SetPixel((int)xy.x, (int)xy.y, c);
+							erodedBitmap.SetPixel(xy.x, xy.y, c);
 						}
 					}
 
@@ -416,7 +416,7 @@ namespace CyviRo
 					for (int i = 0; i < blob.pixels.Count; i++)
 					{
 						Coordinates xy = (Coordinates) blob.pixels[i];
-						erodedBitmap.SetPixel((int)xy.x, (int)xy.y, Color.Red);
+						erodedBitmap.SetPixel(xy.x, xy.y, Color.Red);
 					}
 
 					string sBlobDescription = blob.bForeground ? "  Foreground" : "  Background";

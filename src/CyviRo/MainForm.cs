@@ -139,7 +139,7 @@ namespace CyviRo
         {
             get
             {
-                string path = Path.GetDirectoryName(Application.ExecutablePath) + "\\" + sudoku17FileName; ;
+                string path = Path.GetDirectoryName(Application.ExecutablePath) + "\\" + sudoku17FileName;
                 return path;
             }
         }
@@ -767,7 +767,7 @@ namespace CyviRo
                     else
                         action = m_Game.ActionList.GetUndoAction(i);
                     Cell cell = action.m_Cell;
-                    ((List<Cell>)m_HatchedCellList).Add(cell);
+                    m_HatchedCellList.Add(cell);
                     InvalidateCell(cell);
                 }
             }
