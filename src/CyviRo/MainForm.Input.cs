@@ -515,45 +515,45 @@ namespace CyviRo
                 }
                 Cell clone = new Cell(CurrentCell);
                 m_bMouseDown = true;
-                Cell rightClickCell;
-                FindCell(e.Location, out rightClickCell);
+                Cell clickedCell;
+                FindCell(e.Location, out clickedCell);
 
-                CurrentCell = rightClickCell;
+                CurrentCell = clickedCell;
                 if (Utilities.ColorButton.SelectedButtonNumber != -1 && CurrentCell != Cell.Null)
                 {
                     switch (Utilities.ColorButton.SelectedButtonNumber)
                     {
                         case 1:
-                            Boolean bTemp1 = m_UserCellList1.Contains(CurrentCell);
+                            Boolean bHadColor1 = m_UserCellList1.Contains(CurrentCell);
                             m_UserCellList1 -= CurrentCell; 
                             m_UserCellList2 -= CurrentCell; 
                             m_UserCellList3 -= CurrentCell; 
                             m_UserCellList4 -= CurrentCell; 
-                            if (!bTemp1) m_UserCellList1 += CurrentCell;
+                            if (!bHadColor1) m_UserCellList1 += CurrentCell;
                             break;
                         case 2:
-                            Boolean bTemp2 = m_UserCellList2.Contains(CurrentCell);
+                            Boolean bHadColor2 = m_UserCellList2.Contains(CurrentCell);
                             m_UserCellList1 -= CurrentCell;
                             m_UserCellList2 -= CurrentCell;
                             m_UserCellList3 -= CurrentCell;
                             m_UserCellList4 -= CurrentCell;
-                            if (!bTemp2) m_UserCellList2 += CurrentCell;
+                            if (!bHadColor2) m_UserCellList2 += CurrentCell;
                             break;
                         case 3:
-                            Boolean bTemp3 = m_UserCellList3.Contains(CurrentCell);
+                            Boolean bHadColor3 = m_UserCellList3.Contains(CurrentCell);
                             m_UserCellList1 -= CurrentCell;
                             m_UserCellList2 -= CurrentCell;
                             m_UserCellList3 -= CurrentCell;
                             m_UserCellList4 -= CurrentCell;
-                            if (!bTemp3) m_UserCellList3 += CurrentCell;
+                            if (!bHadColor3) m_UserCellList3 += CurrentCell;
                             break;
                         case 4:
-                            Boolean bTemp4 = m_UserCellList4.Contains(CurrentCell);
+                            Boolean bHadColor4 = m_UserCellList4.Contains(CurrentCell);
                             m_UserCellList1 -= CurrentCell;
                             m_UserCellList2 -= CurrentCell;
                             m_UserCellList3 -= CurrentCell;
                             m_UserCellList4 -= CurrentCell;
-                            if (!bTemp4) m_UserCellList4 += CurrentCell;
+                            if (!bHadColor4) m_UserCellList4 += CurrentCell;
                             break;
                     }
                     SetGameSavedStatus();
